@@ -1,5 +1,5 @@
 using UnityEngine;
-using Common;
+using static Common;
 
 //静的クラス
 public static class ActionButtonManager

@@ -2,7 +2,7 @@ using UnityEngine;
 
 [System.Serializable]
 [CreateAssetMenu(fileName = "SpActionDeployItem")]
-public class ActionDeploytem : Action
+public class ActionDeployItem : Action
 {	
 	/// <summary>
 	/// None means a random item from the floor's appearance table.

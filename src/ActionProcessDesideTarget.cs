@@ -131,7 +131,7 @@ public class ActionProcessDesideTarget : ActionProcess
         }
         else if (mEffectRange == Common.EffectRange.InTheRoomEnemy)
         {
-            RoomRect roomRect = DungeonSquareManager.GetRoomRect(RunningActionInfo.mUser.GetPosSquare());
+            Rect roomRect = DungeonSquareManager.GetRoomRect(RunningActionInfo.mUser.GetPosSquare());
 
             List<Character> enemies = EnemyManager.GetEnemys(roomRect);
 

@@ -74,7 +74,7 @@ public class ActionProcessItemThrow : ActionProcess
         }
 
         // Sealed items always deal throw damage, even when they have a special throw action.
-        if (mItemThrowData.GetThrowActionType() == Common.ThrowActionType.Throw
+        if (mItemThrowData.GetThrowActionType() == ItemThrowActionType.Throw
             || DirectionManager.mItem.mIsSealed)
         {
             switch (DirectionManager.mItem.mItemType)

@@ -62,7 +62,7 @@ public class ActionProcessValue : ActionProcess
                         add = Mathf.CeilToInt(GetRatioDenominator(character) * ((float)mRatio / 100.0f));
                     }
                     // The value shown is what RecoverHp returns, not the requested amount.
-                    int value = character.RecoverHp(add);
+                    int value = character.RecoverHp(add, true);
                     UIManager.CreateRecoverText(character.GetOriginalPos(), value);
                 }
             }
@@ -78,7 +78,7 @@ public class ActionProcessValue : ActionProcess
                     {
                         add = Mathf.CeilToInt(GetRatioDenominator(character) * ((float)mRatio / 100.0f));
                     }
-                    int value = character.RecoverStamina(add);
+                    int value = character.RecoverStamina(add, true);
                     UIManager.CreateRecoverText(character.GetOriginalPos(), value);
                 }
             }

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Common;
+using static Common;
 using UnityEngine.EventSystems;
 
 public class ButtonController : ActionButtonBase

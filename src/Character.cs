@@ -835,7 +835,7 @@ public class Character : ObjectBase
             }
 
             // プレイヤーの行動後処理を呼ぶ
-            if (tag == "PlayerTag" && GameData.mGameFlg == GameFlg.PlayerPlay)
+            if (tag == "PlayerTag" && GameData.mGameFlg == GameData.GameFlg.Game)
             {
                 CharacterManager.mPlayer.AfterActionProcess();
             }

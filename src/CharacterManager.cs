@@ -71,7 +71,7 @@ public static class CharacterManager
 		action.AddAction(new ActionProcessDesideTarget(Common.EffectRange.StraightLineFirst, 10));
 
 		action.AddAction(new ActionProcessMotion(Common.AnimationType.Throw, false, false,
-				Common.ActionMoveType.None, Common.ActionMoveType.None, Common.SE_Id.Throw, 0f));
+				Common.ActionMoveType.None, Common.ActionMoveType.None, Common.SE_Id.Throw, 0f, 0f));
 
 		action.AddAction(new ActionProcessItemThrow(itemName, DataBaseManager.mIconDatabase.GetItemIcon(DirectionManager.mItem.mItemType), throwData));
 

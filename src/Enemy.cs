@@ -33,7 +33,7 @@ public class Enemy : Character
 			{
 				if(InputManager.mIsContinueMove == false)
 				{
-					if(mActionProcess <= Common.ActionProcess.MoveAnimationStart && GameData.mIsDashMove == false)
+					if(mActionProcess <= CharacterActionProcess.Wait && GameData.mIsDashMove == false)
 					{
 						ChangeAnimation(Common.AnimationType.Wait, false);
 					}

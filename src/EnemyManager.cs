@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Constant;
-using Common;
+using static Common;
 
 /// <summary>
 /// 敵マネージャークラス
@@ -74,7 +74,7 @@ public static class EnemyManager
 		for ( int i = 0; i < mEnemys.Count; i++)
 		{
 			// 行動順キャンセル済みの敵はここで行動決定。
-			if (mEnemys[i].mActionCost >= 2 && mEnemys[i].mActionProcess == ActionProcessType.None && mEnemys[i].mLifeFlg == CharacterLifeFlg.Alive)
+			if (mEnemys[i].mActionCost >= 2 && mEnemys[i].mActionProcess == CharacterActionProcess.None && mEnemys[i].mLifeFlg == CharacterLifeFlg.Alive)
 			{
 				// Only living enemies with action cost of at least 2 and no action yet this turn
 				// are queued.

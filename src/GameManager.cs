@@ -77,7 +77,7 @@ public class GameManager : MonoBehaviour
         // シーン切り替え中
         if (SceneInfo.mIsChangeScene)
         {
-            if (CommonManager.mFadeManager.mFadeProcess == FadeProcess.FadeIn)
+            if (CommonManager.mFadeManager.mFadeProcess == FadeManager.FadeProcess.FadeIn)
             {
                 SetActiveTitleScene();
                 SetActiveGameScene();

@@ -84,7 +84,7 @@ public static class GameSceneManager
         // GameData.UpdateFloor may end the game; a new floor is built only while the game flag is
         // still Continue.
         GameData.UpdateFloor();
-        if (GameData.mGameFlg == Common.GameFlg.Continue)
+        if (GameData.mGameFlg == GameData.GameFlg.Game)
         {
             GameProcess.SetProcess(GameProcess.Process.Input);
             //シーンに遷移
@@ -129,7 +129,7 @@ public static class GameSceneManager
             CommonManager.mArrowButtonManager.UpdateButtonImageArrow();
             // After the turn ends, a pending tutorial text takes priority; returning leaves the
             // process at TurnEnd so the text is shown before input resumes.
-            if (GameData.mGameFlg == Common.GameFlg.Continue)
+            if (GameData.mGameFlg == GameData.GameFlg.Game)
             {
                 if(GameData.mDungeonId == Common.DungeonId.Tutorial)
                 {
@@ -323,7 +323,7 @@ public static class GameSceneManager
         {
             // Game turns are held while a fade is running, but a floor change is handled even
             // during a fade.
-            if (CommonManager.mFadeManager.mFadeProcess == CommonManager.FadeManager.FadeProcess.Invalid)
+            if (CommonManager.mFadeManager.mFadeProcess == FadeManager.FadeProcess.Invalid)
             {
                 UpdateDungeonProcess();
             }

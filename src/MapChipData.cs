@@ -206,7 +206,7 @@ public class MapChipData
         // at the centre.
         return Sprite.Create(
                                 sprite,
-                                new Rect(0f, 0f, sprite.width, sprite.height),
+                                new UnityEngine.Rect(0f, 0f, sprite.width, sprite.height),
                                 new Vector2(0.5f, 0.5f),
                                 1.0f
                               );

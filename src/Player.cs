@@ -1,5 +1,5 @@
 using UnityEngine;
-using Common;
+using static Common;
 using Constant;
 using UnityEngine.UI;
 
@@ -57,7 +57,7 @@ public class Player : Character
                 {  
 					// While the move keeps going (continued input, dash or pending move wait), the
 					// move animation is held so it does not blink to idle.
-					if (!InputManager.mIsContinueMove && mActionProcess <= ActionProcessType.Movewait && !GameData.mIsDashMove)
+					if (!InputManager.mIsContinueMove && mActionProcess <= CharacterActionProcess.Wait && !GameData.mIsDashMove)
 					{
 	                    ChangeAnimation(AnimationType.Wait);
 					}
@@ -251,7 +251,7 @@ public class Player : Character
                 int health = mConditions.IsActive(ConditionType.Sleep) ? 3 : 1;
                 int normalBonusHealth = PlayerEquipInfo.mIsHealUp && (GameData.mPlayTurn % 2) == 1 ? 1 : 0;
                 int totalHealth = health + normalBonusHealth;
-                RecoverHp(totalHealth);
+                RecoverHp(totalHealth, false);
             }
 
             if (mIsReduceStamina)

@@ -1,4 +1,4 @@
-using Common;
+using static Common;
 
 /// <summary>
 /// 耐性を管理するクラス

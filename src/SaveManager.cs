@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
-using Common;
+using static Common;
 
 /// <summary>
 /// Static store for both save files; each save id maps to one JSON file in the save folder, and the

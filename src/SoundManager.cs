@@ -1,5 +1,5 @@
 using UnityEngine;
-using Common;
+using static Common;
 
 /*
  * 呼び出し方

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Common;
+using static Common;
 
 public class SoundPlayer : MonoBehaviour
 {

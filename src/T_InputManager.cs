@@ -1,5 +1,5 @@
 using UnityEngine;
-using Common;
+using static Common;
 
 //タイトル入力管理
 public static class T_InputManager

@@ -1,4 +1,4 @@
-using Common;
+using static Common;
 
 /// <summary>
 /// Holds the current title-screen state that UpdateScene switches on.

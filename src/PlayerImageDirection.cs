@@ -1,0 +1,8 @@
+/// <summary>
+/// プレイヤー画像の向き
+/// </summary>
+public enum PlayerImageDirection
+{
+    Right,
+    Left,
+}
