@@ -996,11 +996,14 @@ public static class Common
     }
 
     /// <summary>
-    /// 移動を試す方向の順番：正面、斜め前
+    /// 移動を試す方向の順番：正面、斜め前、真横
     /// </summary>
     public static List<Vector2Int> GetMoveDirList(Vector2Int dir)
     {
-        return GetThreeDirection(dir);
+        List<Vector2Int> dirs = GetThreeDirection(dir);
+        dirs.Add(GetLeftDirection(dir));
+        dirs.Add(GetRightDirection(dir));
+        return dirs;
     }
 
     /// <summary>
