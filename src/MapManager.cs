@@ -89,7 +89,7 @@ public static class MapManager
     }
 
     /// <summary>
-    /// プレイヤーに見えているマスを表示済みにして、敵のアイコンを更新
+    /// プレイヤーに見えているマスを表示済みにして、敵とアイテムのアイコンを更新
     /// </summary>
     public static void UpdateMapSquareDisplay()
     {
@@ -106,6 +106,7 @@ public static class MapManager
             }
         }
         UpdateCharacterMapIcon();
+        ItemObjectManager.UpdateMapIconDisplay();
     }
 
     /// <summary>
