@@ -32,7 +32,7 @@ namespace UnityEngine
         public static void RunFrame()
         {
             Time.frameCount++;
-            List<Component> components = GameObject.SceneComponents();
+            List<Component> components = GameObject.SceneComponents(true);
             var behaviours = new List<MonoBehaviour>();
             foreach (Component c in components)
             {
@@ -136,6 +136,12 @@ namespace UnityEngine
             }
             r.mFrame = Time.frameCount;
             r.mResumeAt = r.mEnumerator.Current is WaitForSeconds w ? Time.timeAsDouble + w.mSeconds : 0.0;
+        }
+
+        internal static bool NeedsFrame(MonoBehaviour b)
+        {
+            MethodInfo[] m = GetMessages(b.GetType());
+            return !b.mStarted || m[Update] != null || m[LateUpdate] != null || (b.mRoutines != null && b.mRoutines.Count > 0);
         }
 
         // Unity logs an exception thrown by a message and goes on with the next one.

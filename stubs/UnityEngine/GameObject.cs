@@ -181,18 +181,23 @@ namespace UnityEngine
         }
 
         // All components of objects active in the scene, in hierarchy order.
-        internal static List<Component> SceneComponents()
+        // forFrame: only what the frame loop sends to (behaviours that still need Start, have
+        // Update/LateUpdate or run coroutines, and the engine's own ticking components).
+        internal static List<Component> SceneComponents(bool forFrame = false)
         {
             var list = new List<Component>();
-            foreach (GameObject root in sRoots) Collect(root, list);
+            foreach (GameObject root in sRoots) Collect(root, list, forFrame);
             return list;
         }
 
-        private static void Collect(GameObject go, List<Component> list)
+        private static void Collect(GameObject go, List<Component> list, bool forFrame)
         {
             if (!go.mActiveSelf) return;
-            list.AddRange(go.mComponents);
-            foreach (Transform child in go.mTransform.mChildren) Collect(child.gameObject, list);
+            foreach (Component c in go.mComponents)
+            {
+                if (!forFrame || (c is MonoBehaviour b ? Frame.NeedsFrame(b) : (c is Animator || c is Rigidbody2D))) list.Add(c);
+            }
+            foreach (Transform child in go.mTransform.mChildren) Collect(child.gameObject, list, forFrame);
         }
     }
 }
