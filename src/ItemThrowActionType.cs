@@ -8,4 +8,8 @@ public enum ItemThrowActionType
     Throw,
     Pain,
     Sleep,
+    Warp,
+    BlowOff,
+    Slow,
+    Seal,
 }
