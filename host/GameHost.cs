@@ -147,6 +147,10 @@ namespace Host
                 }
                 lines.AddRange(RunFrames((int)Math.Round(seconds * 60)));
             }
+            else if (command == "map")
+            {
+                return MapLines();
+            }
             else
             {
                 return new List<string>() { "! unknown command " + command };
@@ -239,8 +243,9 @@ namespace Host
 
         /// <summary>
         /// Whether the game waits for the player: no scene change or fade running, no timed title
-        /// message, in a run no turn, dash or floor change in progress, and the screen still for a
-        /// few frames (slides and other animations have ended).
+        /// message, in a run no turn, dash or floor change in progress, the result screen complete
+        /// and the boss intro waiting for a tap, and the screen still for a few frames (slides and
+        /// other animations have ended).
         /// </summary>
         bool IsIdle()
         {
@@ -257,6 +262,12 @@ namespace Host
             }
             else if (GameData.mFloorChange || GameData.mIsDashMove
                 || GameProcess.mProcess == GameProcess.Process.Update || GameProcess.mProcess == GameProcess.Process.TurnEnd)
+            {
+                return false;
+            }
+            // リザルトは全行を出し終えるまで、ボスの紹介はタップ待ちになるまで
+            else if ((GameProcess.mProcess == GameProcess.Process.Result && Step(CommonManager.mResultManager) != "Compleated")
+                || (GameProcess.mProcess == GameProcess.Process.BossEffect && Step(CommonManager.mBossEffectManager) != "End"))
             {
                 return false;
             }
@@ -361,6 +372,82 @@ namespace Host
             }
         }
 
+        /// <summary>
+        /// The mini-map as it is on screen, one line "Map: ..." per map row from the top: '.' a
+        /// seen square, '>' stairs, '~' water, '^' a trap in sight, '*' an item icon, 'e' an enemy
+        /// icon, '@' the player; unseen squares and walls are blank. Empty rows and columns are cut.
+        /// </summary>
+        public List<string> MapLines()
+        {
+            const int size = 40;
+            var grid = new char[size, size];
+            GameObject map = GameObject.Find("Map");
+            if (map == null || !map.activeInHierarchy)
+            {
+                return new List<string>() { "! no map on screen" };
+            }
+            foreach (GameObject go in UIObjects())
+            {
+                Image image = go.GetComponent<Image>();
+                string parent = go.transform.parent == null ? "" : go.transform.parent.gameObject.name;
+                if (image == null || !image.enabled || image.color.a <= 0f || !IsUnder(go.transform, map.transform)
+                    || (go.name != "MapIconPlayer" && parent != "MapSquares" && parent != "MapIconEnemys" && parent != "MapIconItems"))
+                {
+                    continue;
+                }
+                char mark = go.name == "MapIconPlayer" ? '@' : parent == "MapIconEnemys" ? 'e' : parent == "MapIconItems" ? '*'
+                    : image.color.r >= 1f ? '>' : image.color.g > 0.7f ? '~' : '.';
+                Vector2Int pos = MapSquare(((RectTransform)go.transform).anchoredPosition);
+                if (pos.x >= 0 && pos.x < size && pos.y >= 0 && pos.y < size && (grid[pos.x, pos.y] == '\0' || "^*e@".IndexOf(mark) > "^*e@".IndexOf(grid[pos.x, pos.y])))
+                {
+                    grid[pos.x, pos.y] = mark;
+                }
+            }
+            // 見えている罠（踏んで現れた罠）
+            var traps = (System.Collections.IList)typeof(TrapManager).GetField("mTraps", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            foreach (TrapController trap in traps)
+            {
+                Vector2Int p = trap.mPosSquare;
+                if (trap.mIsDisplay && grid[p.x, p.y] == '.')
+                {
+                    grid[p.x, p.y] = '^';
+                }
+            }
+            int left = size, right = -1, top = -1, bottom = size;
+            for (int x = 0; x < size; x++)
+            {
+                for (int y = 0; y < size; y++)
+                {
+                    if (grid[x, y] != '\0')
+                    {
+                        left = Math.Min(left, x);
+                        right = Math.Max(right, x);
+                        bottom = Math.Min(bottom, y);
+                        top = Math.Max(top, y);
+                    }
+                }
+            }
+            var lines = new List<string>();
+            for (int y = top; y >= bottom; y--)
+            {
+                var row = new StringBuilder();
+                for (int x = left; x <= right; x++)
+                {
+                    row.Append(grid[x, y] == '\0' ? ' ' : grid[x, y]);
+                }
+                lines.Add("Map: " + row.ToString().TrimEnd());
+            }
+            return lines;
+        }
+
+        /// <summary>The floor square a mini-map position stands for (MapManager.GetMapPos reversed).</summary>
+        static Vector2Int MapSquare(Vector2 mapPos)
+        {
+            Vector2 origin = MapManager.GetMapPos(new Vector2Int(0, 0));
+            Vector2 one = MapManager.GetMapPos(new Vector2Int(1, 1));
+            return new Vector2Int((int)Math.Round((mapPos.x - origin.x) / (one.x - origin.x)), (int)Math.Round((mapPos.y - origin.y) / (one.y - origin.y)));
+        }
+
         //---------------------------------------------------------------------
         // 入力
         //---------------------------------------------------------------------
@@ -436,6 +523,12 @@ namespace Host
                 }
             }
             return null;
+        }
+
+        /// <summary>The step a manager's private mProcess is at.</summary>
+        static string Step(object manager)
+        {
+            return manager.GetType().GetField("mProcess", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager).ToString();
         }
 
         static void SetField(object target, string field, object value)

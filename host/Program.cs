@@ -6,11 +6,12 @@ namespace Host
 {
     /// <summary>
     /// The start command: dotnet run --project host [-- options]. Reads one command a line from
-    /// standard input (press NAME, hold NAME, release NAME, type TEXT, wait SECONDS, quit) and
+    /// standard input (press NAME, hold NAME, release NAME, type TEXT, wait SECONDS, map, quit) and
     /// prints each command ("> ...") and the texts on screen that changed.
     /// <para>Options: --clear-save (GameManager's clear-save flag), --save-dir DIR
     /// (Application.dataPath; saves go to DIR/SaveData, default the working folder), --data DIR
-    /// (default the data/ shipped beside the program).</para>
+    /// (default the data/ shipped beside the program), --seed N (UnityEngine.Random's seed, for
+    /// repeatable floors).</para>
     /// </summary>
     public static class Program
     {
@@ -29,13 +30,18 @@ namespace Host
                 {
                     saveDir = Path.GetFullPath(args[++i]);
                 }
+                else if (args[i] == "--seed" && i + 1 < args.Length && int.TryParse(args[i + 1], out int seed))
+                {
+                    UnityEngine.Random.InitState(seed);
+                    i++;
+                }
                 else if (args[i] == "--data" && i + 1 < args.Length)
                 {
                     dataDir = Path.GetFullPath(args[++i]);
                 }
                 else
                 {
-                    Console.Error.WriteLine("usage: Host [--clear-save] [--save-dir DIR] [--data DIR] < commands");
+                    Console.Error.WriteLine("usage: Host [--clear-save] [--save-dir DIR] [--data DIR] [--seed N] < commands");
                     return 2;
                 }
             }
