@@ -280,7 +280,8 @@ namespace Host
 
         /// <summary>
         /// The texts (Text, InputField) on screen: active in hierarchy, enabled, visible (alpha above
-        /// 0), not empty and inside the screen (windows are hidden by moving them far away).
+        /// 0), not empty and inside the screen (windows are hidden by moving them far away); and
+        /// each on-screen select bar (an Image named ...SelectBar...) with the texts level with it.
         /// </summary>
         static Dictionary<Component, Shown> ReadScreen(List<GameObject> objects)
         {
@@ -304,6 +305,27 @@ namespace Host
                 }
                 text = Regex.Replace(Regex.Replace(text, "<[^>]*>", ""), "\n+", " / ");
                 screen[c] = new Shown { mKey = Key(go), mText = text };
+            }
+            // 選択バーは同じ高さの文字を選んでいる
+            foreach (GameObject go in objects)
+            {
+                Image bar = go.GetComponent<Image>();
+                if (bar == null || !bar.enabled || !go.name.Contains("SelectBar") || !IsOnScreen(go))
+                {
+                    continue;
+                }
+                var chosen = new List<string>();
+                foreach (KeyValuePair<Component, Shown> p in screen)
+                {
+                    if (!(p.Key is Image) && Math.Abs(p.Key.transform.position.y - go.transform.position.y) < 1f && IsUnder(p.Key.transform, go.transform.parent))
+                    {
+                        chosen.Add(p.Value.mText);
+                    }
+                }
+                if (chosen.Count > 0)
+                {
+                    screen[bar] = new Shown { mKey = Key(go), mText = string.Join(" ", chosen) };
+                }
             }
             return screen;
         }

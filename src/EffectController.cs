@@ -23,7 +23,7 @@ public class EffectController : MonoBehaviour
     {
 
         //アニメーション再生が終わったら消える処理
-        if (mEffectExitConditions == EffectExitConditions.AnimFinish)
+        if (mEffectExitConditions == EffectExitConditions.AnimFinish || mEffectExitConditions == EffectExitConditions.PlaybackEnd)
         {
             // Checks only animator layer 0. A normalizedTime of 1.0 or more means the current
             // state has played through once.

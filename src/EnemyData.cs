@@ -72,14 +72,14 @@ public class EnemyData
     public ItemId GetDropItemId()
     {
         // Drop chances are cumulative in list order. For example, with probabilities 30 and 20, a
-        // roll of 30 or less gives the first item, 31 to 50 gives the second, and anything above
+        // roll below 30 gives the first item, 30 to 49 gives the second, and anything above
         // gives None. This is why earlier entries take priority.
         int r = GetRandomInt(0, 100);
         int pro = 0;
         for(int i = 0; i < mDropItems.Count; i++)
         {
             pro += mDropItems[i].GetProbability();
-            if(r <= pro)
+            if(r < pro)
             {
                 return mDropItems[i].GetItemId();
             }
