@@ -29,14 +29,14 @@ public class ActionProcessGenerateItem : ActionProcess
             }
             else
             {
-                LogManager.AddNewText(mItemName + "外れて消えてしまった。");
+                LogManager.AddNewText(mItemName + "は外れて消えてしまった。");
             }
         }
         else
         {
             if (isSuccessItemThrow)
             {
-                LogManager.AddNewText(mItemName + "地面に落ちた。");
+                LogManager.AddNewText(mItemName + "は地面に落ちた。");
             }
             else
             {

@@ -59,6 +59,7 @@ public static class ItemSortManager
             ItemType.Book,
             ItemType.Card,
             ItemType.Cane,
+            ItemType.Staff,
             ItemType.Food,
         };
         return defaultList;

@@ -12,7 +12,7 @@ public static class StringConverter
     {
         if (operationType == Common.ItemDetailOperationType.Use)
         {
-            if (itemType == Common.ItemType.Herb || itemType == Common.ItemType.Cane || itemType == Common.ItemType.Medicine)
+            if (itemType == Common.ItemType.Herb || itemType == Common.ItemType.Cane || itemType == Common.ItemType.Staff || itemType == Common.ItemType.Medicine)
             {
                 return "使う";
             }
@@ -78,7 +78,7 @@ public static class StringConverter
         {
             return "を読んだ。";
         }
-        else if (itemType == Common.ItemType.Cane)
+        else if (itemType == Common.ItemType.Cane || itemType == Common.ItemType.Staff)
         {
             return "を振った。";
         }
