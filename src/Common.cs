@@ -102,8 +102,8 @@ public static class Common
 
     /// <summary>
     /// 地形
-    /// Way is below the room range, room squares lie from RoomS to RoomLX and doorways start at
-    /// EastioDoor. No is the old name of Wall.
+    /// Way is below the doorways; from EastioDoor on is a doorway or a room, and room squares lie
+    /// from RoomS to RoomLX. No is the old name of Wall.
     /// </summary>
     public enum Terrain
     {
@@ -113,13 +113,13 @@ public static class Common
         Delimiter,
         DelBranch,
         Way,
+        Doorway,
+        EastioDoor = Doorway,
         RoomS,
         Floor,
         Water,
         Stairs,
         RoomLX,
-        Doorway,
-        EastioDoor = Doorway,
     }
 
     /// <summary>

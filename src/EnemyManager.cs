@@ -559,8 +559,8 @@ public static class EnemyManager
 					}
 				}
 			}
-			// 現在位置が部屋の中（出入口を含む）
-			else if (terrain >= Terrain.RoomS)
+			// 現在位置が出入口
+			else if (terrain >= Terrain.EastioDoor)
 			{
 				if (enemy.mTargetInfo == EnemyTatget.None && DungeonSquareManager.GetTerrain(CharacterManager.mPlayer.mLastPos) == Terrain.Doorway)
 				{
@@ -621,8 +621,8 @@ public static class EnemyManager
 					}
 				}
             }
-            // 現在位置が部屋の中（出入口を含む）
-            else if ( terrain >= Terrain.RoomS)
+            // 現在位置が出入口
+            else if ( terrain >= Terrain.EastioDoor)
             {
 				if (enemy.mTargetInfo == EnemyTatget.None && DungeonSquareManager.GetTerrain(CharacterManager.mPlayer.mLastPos) == Terrain.Doorway)
 				{
