@@ -226,6 +226,7 @@ public class ActionTrigger
         {
             if (!CharacterManager.mPlayer.mConditions.IsActive(Common.ConditionType.DefenseDown))
             {
+                return true;
             }
         }
         else if (mTriggerCondition == Common.TriggerCondition.PlayerHpMaxMoreInit)
@@ -250,15 +251,15 @@ public class ActionTrigger
         }
         else if (mTriggerCondition == Common.TriggerCondition.NoEnemyUnitButtle)
         {
-            return EnemyManager.IsExistEnemy(Common.EnemyId.M_Unit_Buttle);
+            return !EnemyManager.IsExistEnemy(Common.EnemyId.M_Unit_Buttle);
         }
         else if (mTriggerCondition == Common.TriggerCondition.NoEnemyUnitBeam)
         {
-            return EnemyManager.IsExistEnemy(Common.EnemyId.M_Unit_Beam);
+            return !EnemyManager.IsExistEnemy(Common.EnemyId.M_Unit_Beam);
         }
         else if (mTriggerCondition == Common.TriggerCondition.NoEnemyUnitRepair)
         {
-            return EnemyManager.IsExistEnemy(Common.EnemyId.M_Unit_Repair);
+            return !EnemyManager.IsExistEnemy(Common.EnemyId.M_Unit_Repair);
         }
         else if (mTriggerCondition == Common.TriggerCondition.ArroundEnemyDamage)
         {
