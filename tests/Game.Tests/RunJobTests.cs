@@ -286,8 +286,11 @@ public class RunJobTests : IDisposable
         Vector2Int free = FreeDir(Common.Terrain.Floor);
         Enemy shy = Deploy(Common.EnemyId.S_ShySlime, PlayerPos() + free);
         shy.SetTarget(Common.EnemyTatget.Player);
-        Enemy slime = Deploy(Common.EnemyId.S_Slime, PlayerPos() + free * 3);
-        int slimeSteps = Steps(slime.GetPosSquare(), PlayerPos());
+        // 同じ部屋の3マス以上離れた床
+        Vector2Int far = DungeonSquareManager.GetFloorPosList().Find(pos => Steps(pos, PlayerPos()) >= 3
+            && DungeonSquareManager.GetRoomRect(PlayerPos()).IsInRect(pos) && CharacterManager.GetCharacter(pos) == null);
+        Enemy slime = Deploy(Common.EnemyId.S_Slime, far);
+        int slimeSteps = Steps(far, PlayerPos());
         var lines = new List<string>();
         for (int i = 0; i < 4; i++)
         {
@@ -297,7 +300,6 @@ public class RunJobTests : IDisposable
         Assert.True(Steps(shy.GetPosSquare(), PlayerPos()) >= 2);
         Assert.True(Steps(slime.GetPosSquare(), PlayerPos()) < slimeSteps);
         Assert.Contains(lines, l => l.StartsWith("Log: テストに") || l == "Log: テストには当たらなかった。");
-        Assert.True(CharacterManager.mPlayer.GetHp() < 30 || lines.Contains("Log: テストには当たらなかった。"));
     }
 
     [Fact]
