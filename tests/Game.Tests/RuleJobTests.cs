@@ -612,7 +612,6 @@ public class RuleJobTests : IDisposable
         List<string> pages = Read(game, lines);
         Assert.Equal(new List<string>() { Page(Common.TutorialId.Trial, 0), Page(Common.TutorialId.Trial, 1) }, pages);
         Assert.Equal(GameProcess.Process.Result, GameProcess.mProcess);
-        lines = game.Run("wait 5");
         Assert.Contains("TextResult: 体験版をプレイ！", game.ScreenTexts());
         Assert.Contains("TextValue: " + 6 * 300, game.ScreenTexts());
         Assert.Equal(GameData.GameFlg.Game, GameData.mGameFlg);
