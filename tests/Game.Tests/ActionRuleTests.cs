@@ -9,15 +9,8 @@ using Xunit;
 /// ActionProcess says, run through the turn engine on a run's floor.
 /// </summary>
 [Collection("Game")]
-public class ActionRuleTests : IDisposable
+public class ActionRuleTests : GameTest
 {
-    readonly int mErrors = UnityEngine.Debug.errors.Count;
-
-    public void Dispose()
-    {
-        Assert.Equal(new List<string>(), UnityEngine.Debug.errors.GetRange(mErrors, UnityEngine.Debug.errors.Count - mErrors));
-    }
-
     static Player Me
     {
         get { return CharacterManager.mPlayer; }
@@ -31,7 +24,7 @@ public class ActionRuleTests : IDisposable
     [Fact]
     public void AroundUserHitsEveryNeighbourAndTheShockwaveOnlyTheFirstInLine()
     {
-        GameHost game = RuleJobTests.StartRun(Common.DungeonId.Forest, 5);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 5);
         RuleJobTests.Equip(RuleJobTests.New(Common.ItemId.W_Gladius));
         Vector2Int c = RuleJobTests.Stage(new Vector2Int(1, 1), new Vector2Int(-1, 0), new Vector2Int(0, -1));
         // 周り全てを1体ずつ（繰り返し）
@@ -56,7 +49,7 @@ public class ActionRuleTests : IDisposable
     [Fact]
     public void TheCoreSummonsBesideItselfNeverIntoAWall()
     {
-        GameHost game = RuleJobTests.StartRun(Common.DungeonId.Beach, 2, "{\"mUserName\":\"テスト\",\"mBossOption\":{\"mActiveBossIdList\":[\"M_Unit_Core\"]}}");
+        GameHost game = TestGame.StartRun(Common.DungeonId.Beach, 2, false, "{\"mUserName\":\"テスト\",\"mBossOption\":{\"mActiveBossIdList\":[\"M_Unit_Core\"]}}");
         GameData.ChangeFloor();
         game.RunUntilIdle();
         GameData.ChangeFloor();
@@ -81,7 +74,7 @@ public class ActionRuleTests : IDisposable
     [Fact]
     public void WarpBlowOffRobAndChargeMoveTheirTargets()
     {
-        GameHost game = RuleJobTests.StartRun(Common.DungeonId.Forest, 5);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 5);
         Vector2Int c = RuleJobTests.Stage(new Vector2Int(1, 0));
         // 杖のワープ：前の敵がどこかの床へ
         RuleJobTests.Act(game, Me, Common.CharacterActionType.WarpCane, new Vector2Int(1, 0));
@@ -133,7 +126,7 @@ public class ActionRuleTests : IDisposable
     [Fact]
     public void ValueStepsChangeHpMaxHpAndHeal()
     {
-        GameHost game = RuleJobTests.StartRun(Common.DungeonId.Forest, 5);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 5);
         Vector2Int c = RuleJobTests.Stage(new Vector2Int(1, 0), new Vector2Int(2, 0), new Vector2Int(2, 1));
         // 最大HPを吸う
         List<string> lines = RuleJobTests.Act(game, Foe(0), Common.CharacterActionType.DrainMaxHp, new Vector2Int(-1, 0));
@@ -156,7 +149,7 @@ public class ActionRuleTests : IDisposable
     [Fact]
     public void ActionListTriggersAgreeWithTheirNames()
     {
-        GameHost game = RuleJobTests.StartRun(Common.DungeonId.Forest, 5);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 5);
         RuleJobTests.Stage(new Vector2Int(1, 0));
         RunningActionInfo.Reset(Foe(0));
         var notDefenseDown = new ActionTrigger(Common.TriggerCondition.PlayerNotDefenseDown, Common.TargetValue.Hp, Common.ValueCondition.Over, 0, false);

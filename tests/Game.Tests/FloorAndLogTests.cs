@@ -9,15 +9,8 @@ using Xunit;
 /// inside the start program's booted scene.
 /// </summary>
 [Collection("Game")]
-public class FloorAndLogTests : IDisposable
+public class FloorAndLogTests : GameTest
 {
-    readonly int mErrors = UnityEngine.Debug.errors.Count;
-
-    public void Dispose()
-    {
-        Assert.Equal(new List<string>(), UnityEngine.Debug.errors.GetRange(mErrors, UnityEngine.Debug.errors.Count - mErrors));
-    }
-
     static bool IsWalkable(Vector2Int pos)
     {
         return CharacterManager.IsCanMoveTerrain(DungeonSquareManager.GetTerrain(pos), Common.MoveType.Normal);
@@ -27,7 +20,7 @@ public class FloorAndLogTests : IDisposable
     public void GeneratedFloorsJoinEverySquareToTheStairsAndPlaceCharactersOnFloor()
     {
         // 岬の古城の1階は水のある地形（池ができる）
-        RunJobTests.StartRun(out GameHost game, 1, "岬の古城");
+        GameHost game = TestGame.StartRun(Common.DungeonId.Beach, 1);
         for (int seed = 0; seed < 12; seed++)
         {
             UnityEngine.Random.InitState(seed);
@@ -85,7 +78,7 @@ public class FloorAndLogTests : IDisposable
     [Fact]
     public void TutorialFloorPutsPlayerOnionAndTrapsOnFloorSquares()
     {
-        RunJobTests.StartRun(out GameHost game, 1, "練習の洞穴");
+        GameHost game = TestGame.StartRun(Common.DungeonId.Tutorial, 1);
         // 玉ねぎは2階（フロア1）の(11,19)と3階の(19,19)、罠は4階の(10,19)(11,19)
         var onions = new[] { new Vector2Int(11, 19), new Vector2Int(19, 19) };
         for (int floor = 1; floor <= 3; floor++)
@@ -133,7 +126,7 @@ public class FloorAndLogTests : IDisposable
     [Fact]
     public void LogLinesShowInOrderAndLeaveAsTimePasses()
     {
-        RunJobTests.StartRun(out GameHost game, 1);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 1);
         LogManager.AddNewText("一行目");
         LogManager.AddNewText("二行目");
         List<string> lines = game.RunFrames(3);

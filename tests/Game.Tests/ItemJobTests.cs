@@ -11,30 +11,13 @@ using Xunit;
 /// screen texts.
 /// </summary>
 [Collection("Game")]
-public class ItemJobTests : IDisposable
+public class ItemJobTests : GameTest
 {
-    readonly int mErrors = UnityEngine.Debug.errors.Count;
-
-    public void Dispose()
+    public override void Dispose()
     {
         // お助け機能はタイトルで選ぶたびに持ち越す：他のテストのために切っておく
         GameData.UpdateHelpMode(false);
-        // どのジョブもエラーを出さない
-        Assert.Equal(new List<string>(), UnityEngine.Debug.errors.GetRange(mErrors, UnityEngine.Debug.errors.Count - mErrors));
-    }
-
-    /// <summary>Starts a run of the first stage on a seeded floor, help mode on or off.</summary>
-    internal static GameHost StartRun(int seed, bool helpMode = false)
-    {
-        GameHost game = TestGame.Boot(false, ("saveCommon.json", "{\"mUserName\":\"テスト\"}"));
-        game.Play("press BackGround", "press " + DataBaseManager.mDungeonDataBase.GetDungeonData(Common.DungeonId.Forest).GetDungeonName());
-        if (GameData.mHelpMode != helpMode)
-        {
-            game.Run("press HelpMode");
-        }
-        UnityEngine.Random.InitState(seed);
-        game.Run("press GameStart");
-        return game;
+        base.Dispose();
     }
 
     /// <summary>Puts an item in the bag (a pickup line goes to the log).</summary>
@@ -59,7 +42,7 @@ public class ItemJobTests : IDisposable
             }
             if (free)
             {
-                arrow = dir.x > 0 ? "Right" : dir.x < 0 ? "Left" : dir.y > 0 ? "Up" : "Down";
+                arrow = TestGame.Arrow(dir);
                 CharacterManager.mPlayer.SetDirection(dir);
                 return dir;
             }
@@ -81,7 +64,7 @@ public class ItemJobTests : IDisposable
     [Fact]
     public void J30_WalkingOrWaitingOnAnItemPicksItUpUntilTheBagIsFull()
     {
-        GameHost game = StartRun(3);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 3);
         Vector2Int dir = FreeDirection(out string arrow);
         Vector2Int pos = CharacterManager.mPlayer.GetPosSquare() + dir;
         ItemObjectManager.DeployItem(pos, new Item(Common.ItemId.HerbHeal, false, true));
@@ -108,7 +91,7 @@ public class ItemJobTests : IDisposable
     [Fact]
     public void J61_PickingUpAWeaponShowsItBesideTheEquippedOneForAWhile()
     {
-        GameHost game = StartRun(3);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 3);
         Give(Common.ItemId.W_Short);
         ItemBox.UpdateEquip(0);
         Vector2Int dir = FreeDirection(out string arrow);
@@ -120,7 +103,7 @@ public class ItemJobTests : IDisposable
     [Fact]
     public void J33_ItemWindowShowsPagesSortsAndCloses()
     {
-        GameHost game = StartRun(3);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 3);
         Common.ItemId[] ids = { Common.ItemId.FoodBread, Common.ItemId.StaffSlow, Common.ItemId.HerbHeal, Common.ItemId.W_Short, Common.ItemId.CaneWarp,
             Common.ItemId.BookMap, Common.ItemId.S_Wood, Common.ItemId.MedicineCure, Common.ItemId.CardPain, Common.ItemId.A_Exp, Common.ItemId.HerbLife };
         foreach (Common.ItemId id in ids)
@@ -150,7 +133,7 @@ public class ItemJobTests : IDisposable
     [Fact]
     public void J34_UsingAnItemRunsItsActionAndIdentifiesIt()
     {
-        GameHost game = StartRun(3);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 3);
         CharacterManager.mPlayer.DecreaseHp(20);
         Give(Common.ItemId.HerbHeal, false, false);
         List<string> lines = game.Play("press ButtonItem", "press Center");
@@ -177,7 +160,7 @@ public class ItemJobTests : IDisposable
     [Fact]
     public void J34_SealedItemsCardsAndEatingWhileSilencedAreRefused()
     {
-        GameHost game = StartRun(3);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 3);
         Give(Common.ItemId.HerbHeal, true);
         Give(Common.ItemId.CardPain);
         Give(Common.ItemId.FoodBread);
@@ -200,7 +183,7 @@ public class ItemJobTests : IDisposable
     [Fact]
     public void J35_ReleaseBookUnsealsAndIdentifiesTheChosenItem()
     {
-        GameHost game = StartRun(3);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 3);
         Give(Common.ItemId.BookRelease);
         Give(Common.ItemId.HerbLife, true, false);
         List<string> lines = game.Play("press ButtonItem", "press Center", "press Center");
@@ -218,7 +201,7 @@ public class ItemJobTests : IDisposable
     [Fact]
     public void J36_EquippingChangesStatusSkillsAndSpritesAndTakesATurn()
     {
-        GameHost game = StartRun(3);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 3);
         Give(Common.ItemId.W_SlimeBane);
         Give(Common.ItemId.S_ResistanceFire);
         Give(Common.ItemId.A_Avoid);
@@ -254,7 +237,7 @@ public class ItemJobTests : IDisposable
     [Fact]
     public void J37_ThrowingHitsTheFirstInLineOrLandsOnTheFloor()
     {
-        GameHost game = StartRun(3);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 3);
         Give(Common.ItemId.W_Short);
         ItemBox.UpdateEquip(0);
         Assert.Contains("Log: 短剣は装備中なので投げられない", game.Play("press ButtonItem", "press Center", "press Down", "press Center"));
@@ -292,7 +275,7 @@ public class ItemJobTests : IDisposable
     [Fact]
     public void J38_PutDownAnItemOrExchangeItWithTheOneUnderfoot()
     {
-        GameHost game = StartRun(3);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 3);
         Give(Common.ItemId.W_Short);
         Give(Common.ItemId.FoodBread);
         ItemBox.UpdateEquip(0);
@@ -315,7 +298,7 @@ public class ItemJobTests : IDisposable
     [Fact]
     public void J48_ADefeatedEnemyDropsItsItem()
     {
-        GameHost game = StartRun(3);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 3);
         Vector2Int dir = FreeDirection(out string arrow);
         Enemy enemy = PlaceEnemy(CharacterManager.mPlayer.GetPosSquare() + dir);
         enemy.SetDropItem(new Item(Common.ItemId.CaneWarp, false, true));
@@ -328,7 +311,7 @@ public class ItemJobTests : IDisposable
     [Fact]
     public void J54_HelpModeRevivalHerbRevivesOnceThenTheRunEnds()
     {
-        GameHost game = StartRun(3, true);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 3, true);
         // J12 お助け機能の持ち物
         List<string> lines = game.Run("press ButtonItem");
         Assert.Contains("TextItemName: リベンジハーブ", lines);

@@ -8,12 +8,12 @@ using Xunit;
 /// booted scene: item data, equipping, the floor's items and where a thrown item lands.
 /// </summary>
 [Collection("Game")]
-public class ItemRuleTests
+public class ItemRuleTests : GameTest
 {
     [Fact]
     public void EveryItemIdGetsItsDataTypeAndName()
     {
-        ItemJobTests.StartRun(3);
+        TestGame.StartRun(Common.DungeonId.Forest, 3);
         foreach (Common.ItemId id in Enum.GetValues(typeof(Common.ItemId)))
         {
             if (id == Common.ItemId.None || id == Common.ItemId.SP_DROP_ITEM_RARE)
@@ -30,7 +30,7 @@ public class ItemRuleTests
     [Fact]
     public void EquippingTogglesAndReplacesTheItemOfTheSameType()
     {
-        ItemJobTests.StartRun(3);
+        TestGame.StartRun(Common.DungeonId.Forest, 3);
         ItemJobTests.Give(Common.ItemId.W_Short);
         ItemJobTests.Give(Common.ItemId.W_Long);
         ItemBox.UpdateEquip(0);
@@ -46,7 +46,7 @@ public class ItemRuleTests
     [Fact]
     public void AFloorsItemsLieOnDistinctFloorSquaresNotUnderThePlayer()
     {
-        ItemJobTests.StartRun(5);
+        TestGame.StartRun(Common.DungeonId.Forest, 5);
         List<Vector2Int> posList = ItemObjectManager.GetItemPosList();
         Assert.InRange(posList.Count, 8, 11);
         Assert.Equal(posList.Count, new HashSet<Vector2Int>(posList).Count);
@@ -57,7 +57,7 @@ public class ItemRuleTests
     [Fact]
     public void AThrownItemLandsOnAFreeSquareOrIsLost()
     {
-        ItemJobTests.StartRun(3);
+        TestGame.StartRun(Common.DungeonId.Forest, 3);
         Vector2Int pos = CharacterManager.mPlayer.GetPosSquare();
         Assert.True(ItemObjectManager.ItemDropThrow(pos, new Item(Common.ItemId.HerbHeal, false, true)));
         // 既に置かれているマスなら隣の空いたマスに

@@ -14,35 +14,11 @@ using Xunit;
 /// A situation a random floor would not give is set up through the game's own API first.
 /// </summary>
 [Collection("Game")]
-public class RuleJobTests : IDisposable
+public class RuleJobTests : GameTest
 {
-    internal const string Named = "{\"mUserName\":\"テスト\"}";
-    readonly int mErrors = UnityEngine.Debug.errors.Count;
-
-    public void Dispose()
-    {
-        // どのジョブもエラーを出さない
-        Assert.Equal(new List<string>(), UnityEngine.Debug.errors.GetRange(mErrors, UnityEngine.Debug.errors.Count - mErrors));
-    }
-
     //-------------------------------------------------------------------------
     // 共通の準備
     //-------------------------------------------------------------------------
-
-    internal static string Dungeon(Common.DungeonId id)
-    {
-        return DataBaseManager.mDungeonDataBase.GetDungeonData(id).GetDungeonName();
-    }
-
-    /// <summary>Boots with a named player and starts a run of the dungeon on repeatable floors.</summary>
-    internal static GameHost StartRun(Common.DungeonId id, int seed, string common = Named)
-    {
-        GameHost game = TestGame.Boot(false, ("saveCommon.json", common));
-        game.Play("press BackGround", "press " + Dungeon(id));
-        UnityEngine.Random.InitState(seed);
-        game.Run("press GameStart");
-        return game;
-    }
 
     static readonly Vector2Int Right = new Vector2Int(1, 0);
 
@@ -117,11 +93,6 @@ public class RuleJobTests : IDisposable
         return traps;
     }
 
-    static string Arrow(Vector2Int dir)
-    {
-        return dir.x > 0 ? "Right" : dir.x < 0 ? "Left" : dir.y > 0 ? "Up" : "Down";
-    }
-
     static List<Common.ConditionType> Conditions(Character character)
     {
         return character.mConditions.mConditions.ConvertAll(c => c.mConditionType);
@@ -134,7 +105,7 @@ public class RuleJobTests : IDisposable
     [Fact]
     public void J39_SkillWindowListsTheEquippedSkillsAndUsesOne()
     {
-        GameHost game = StartRun(Common.DungeonId.Forest, 5);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 5);
         Equip(New(Common.ItemId.W_Gladius), New(Common.ItemId.S_Thorn));
         Stage(new Vector2Int(1, 0), new Vector2Int(-1, 1));
         int hp0 = EnemyManager.mEnemys[0].GetHp(), hp1 = EnemyManager.mEnemys[1].GetHp();
@@ -156,7 +127,7 @@ public class RuleJobTests : IDisposable
     [Fact]
     public void J39_DirectionalSkillAimsAndCostsOnlyWhenConfirmed()
     {
-        GameHost game = StartRun(Common.DungeonId.Forest, 5);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 5);
         Equip(New(Common.ItemId.W_Spear));
         Stage(new Vector2Int(1, 0));
         Enemy enemy = EnemyManager.mEnemys[0];
@@ -178,7 +149,7 @@ public class RuleJobTests : IDisposable
     [Fact]
     public void J39_SkillRefusedWithoutStaminaOrWithSealedEquipment()
     {
-        GameHost game = StartRun(Common.DungeonId.Forest, 5);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 5);
         Equip(New(Common.ItemId.W_Gladius), New(Common.ItemId.A_Heal, true));
         Stage();
         Me.ConsumeStamina(Me.mStamina - 4);
@@ -202,7 +173,7 @@ public class RuleJobTests : IDisposable
     [Fact]
     public void J51_ConditionsShowOnTheStatusPageAndRunOut()
     {
-        GameHost game = StartRun(Common.DungeonId.Forest, 5);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 5);
         Stage();
         Act(game, Me, Common.CharacterActionType.TrapSilence, Right);
         List<string> lines = Act(game, Me, Common.CharacterActionType.TrapSlow, Right);
@@ -227,7 +198,7 @@ public class RuleJobTests : IDisposable
     [Fact]
     public void J51_OppositesCancelResistanceAndInvincibility()
     {
-        GameHost game = StartRun(Common.DungeonId.Forest, 5);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 5);
         Stage();
         Act(game, Me, Common.CharacterActionType.PowerMushroom, Right);
         // 反対の状態は打ち消し合うだけ
@@ -248,7 +219,7 @@ public class RuleJobTests : IDisposable
     [Fact]
     public void J51_ConditionsHoldTheirBearer()
     {
-        GameHost game = StartRun(Common.DungeonId.Forest, 6);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 6);
         Equip(New(Common.ItemId.S_Thorn));
         Vector2Int c = Stage(new Vector2Int(1, 1), new Vector2Int(-1, -1));
         // 足止め：動けない
@@ -286,7 +257,7 @@ public class RuleJobTests : IDisposable
     [Fact]
     public void J52_SteppingOnATrapShowsItAndRunsItsAction()
     {
-        GameHost game = StartRun(Common.DungeonId.Forest, 7);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 7);
         Assert.Empty(Traps());
         GameData.ChangeFloor();
         game.RunUntilIdle();
@@ -302,19 +273,19 @@ public class RuleJobTests : IDisposable
         Me.SetAndUpdatePos(from);
         CommonManager.mArrowButtonManager.UpdateButtonImageArrow();
         Assert.False(trap.mIsDisplay);
-        List<string> lines = game.Run("press " + Arrow(trap.mPosSquare - from));
+        List<string> lines = game.Run("press " + TestGame.Arrow(trap.mPosSquare - from));
         Assert.Contains("Log: 鈍足の罠を踏んだ！", lines);
         Assert.Contains("Log: テストの動きが遅くなった。", lines);
         Assert.True(trap.mIsDisplay);
         // 離れると地図に罠が出る
-        game.Run("press " + Arrow(from - trap.mPosSquare));
+        game.Run("press " + TestGame.Arrow(from - trap.mPosSquare));
         Assert.Contains(game.Run("map"), l => l.Contains("^"));
     }
 
     [Fact]
     public void J52_TrapsArePlacedBreakAndAreDisarmedOrReset()
     {
-        GameHost game = StartRun(Common.DungeonId.Forest, 7);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 7);
         GameData.ChangeFloor();
         game.RunUntilIdle();
         List<TrapController> traps = Traps();
@@ -354,7 +325,7 @@ public class RuleJobTests : IDisposable
                 Me.mConditions.ClearCondition();
                 Me.SetAndUpdatePos(from);
                 CommonManager.mArrowButtonManager.UpdateButtonImageArrow();
-                return game.Run("press " + Arrow(dir));
+                return game.Run("press " + TestGame.Arrow(dir));
             }
         }
         throw new InvalidOperationException("trap not reachable");
@@ -367,7 +338,7 @@ public class RuleJobTests : IDisposable
     [Fact]
     public void J50_StaminaDrainsHungerHurtsAndFoodResetsIt()
     {
-        GameHost game = StartRun(Common.DungeonId.Forest, 3);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 3);
         Stage();
         EnemyManager.EnemyClear();
         Me.DecreaseHp(5);
@@ -402,7 +373,7 @@ public class RuleJobTests : IDisposable
     [Fact]
     public void J53_SwimmerCrossesWaterAndANonSwimmerIsPushedOff()
     {
-        GameHost game = StartRun(Common.DungeonId.Beach, 1);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Beach, 1);
         Vector2Int water = new Vector2Int(-1, -1), dir = new Vector2Int(0, 0);
         foreach (Vector2Int pos in DungeonSquareManager.GetFloorPosList())
         {
@@ -418,10 +389,10 @@ public class RuleJobTests : IDisposable
         Me.SetAndUpdatePos(water - dir);
         CommonManager.mArrowButtonManager.UpdateButtonImageArrow();
         // 泳げないと水には入れない
-        Assert.Empty(game.Run("press " + Arrow(dir)));
+        Assert.Empty(game.Run("press " + TestGame.Arrow(dir)));
         Assert.Equal(water - dir, Me.GetPosSquare());
         Equip(New(Common.ItemId.A_Swim));
-        game.Run("press " + Arrow(dir));
+        game.Run("press " + TestGame.Arrow(dir));
         Assert.Equal(water, Me.GetPosSquare());
         // 水の上で腕輪を外すと岸へ流される
         game.Play("press ButtonItem", "press Center");
@@ -443,7 +414,7 @@ public class RuleJobTests : IDisposable
     [Fact]
     public void J41_GameSettingsTakeEffectAtOnceAndAreLoadedAtTheNextStart()
     {
-        GameHost game = StartRun(Common.DungeonId.Forest, 3);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 3);
         AudioSource bgm = GameObject.Find("BGM").GetComponent<AudioSource>();
         float volume = bgm.volume;
         game.Play("press ButtonMenu", "press Down");
@@ -461,7 +432,7 @@ public class RuleJobTests : IDisposable
         game.Run("press ButtonCansel");
         Assert.Contains("\"mVolumeBGM\":6,\"mVolumeSE\":4,\"mSpeedGame\":1,", File.ReadAllText(TestGame.SavePath("saveCommon.json")));
         game = Restart();
-        game.Play("press BackGround", "press " + Dungeon(Common.DungeonId.Forest), "press GameStart", "press ButtonMenu");
+        game.Play("press BackGround", "press " + TestGame.Dungeon(Common.DungeonId.Forest), "press GameStart", "press ButtonMenu");
         lines = game.Run("press Down");
         Assert.Equal(new List<string>() { "SelectGameSpeed: 速い", "TextValue: 6", "TextValue: 4" }, lines.FindAll(l => l.StartsWith("SelectGameSpeed") || l.StartsWith("TextValue")));
         game.Play("press ButtonCansel");
@@ -470,7 +441,7 @@ public class RuleJobTests : IDisposable
     [Fact]
     public void J42_OptionsTakeEffectAtOnceAndAreLoadedAtTheNextStart()
     {
-        GameHost game = StartRun(Common.DungeonId.Forest, 3);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 3);
         game.Play("press ButtonMenu", "press Down", "press Down", "press Center");
         // 窓の赤を上げるとすぐに窓の色が変わる
         Assert.Contains("TextValue: 6", game.Run("press Right"));
@@ -490,7 +461,7 @@ public class RuleJobTests : IDisposable
         Assert.DoesNotContain(game.Run("wait 0.1"), l => l.StartsWith("TextEquipInfo"));
         Assert.Contains("\"mWindowColorR\":6,", File.ReadAllText(TestGame.SavePath("saveCommon.json")));
         game = Restart();
-        game.Play("press BackGround", "press " + Dungeon(Common.DungeonId.Forest), "press GameStart", "press ButtonMenu", "press Down");
+        game.Play("press BackGround", "press " + TestGame.Dungeon(Common.DungeonId.Forest), "press GameStart", "press ButtonMenu", "press Down");
         List<string> lines = game.Run("press Down");
         Assert.Contains("SelectCursorSpeed: 普通", lines);
         Assert.Contains("SelectMapBackGround: 濃い", lines);
@@ -523,8 +494,8 @@ public class RuleJobTests : IDisposable
     [Fact]
     public void J22_TutorialFloorsTextsAndGoalWithNoScoreSaved()
     {
-        GameHost game = TestGame.Boot(false, ("saveCommon.json", Named));
-        game.Play("press BackGround", "press " + Dungeon(Common.DungeonId.Tutorial));
+        GameHost game = TestGame.Boot(false, ("saveCommon.json", TestGame.Named));
+        game.Play("press BackGround", "press " + TestGame.Dungeon(Common.DungeonId.Tutorial));
         UnityEngine.Random.InitState(1);
         List<string> pages = Read(game, game.Run("press GameStart"));
         Assert.Equal(new List<string>() { Page(Common.TutorialId.Start, 0), Page(Common.TutorialId.Start, 1), Page(Common.TutorialId.Start, 2), Page(Common.TutorialId.Start, 3) }, pages);
@@ -568,7 +539,7 @@ public class RuleJobTests : IDisposable
     [Fact]
     public void J24_J55_BossFloorIntroThenTheBossFallsAndTheRunIsCleared()
     {
-        GameHost game = StartRun(Common.DungeonId.Beach, 2, "{\"mUserName\":\"テスト\",\"mBossOption\":{\"mActiveBossIdList\":[\"M_Unit_Core\"]}}");
+        GameHost game = TestGame.StartRun(Common.DungeonId.Beach, 2, false, "{\"mUserName\":\"テスト\",\"mBossOption\":{\"mActiveBossIdList\":[\"M_Unit_Core\"]}}");
         GameData.ChangeFloor();
         game.RunUntilIdle();
         GameData.ChangeFloor();
@@ -599,7 +570,7 @@ public class RuleJobTests : IDisposable
     [Fact]
     public void J25_TheTrialEndsTheRunAtFloorIndexSix()
     {
-        GameHost game = StartRun(Common.DungeonId.Forest, 3);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 3);
         List<string> lines = new List<string>();
         for (int floor = 1; floor <= 6; floor++)
         {

@@ -12,27 +12,8 @@ using Xunit;
 /// beside the player, low HP) are set up through the game's own calls.
 /// </summary>
 [Collection("Game")]
-public class RunJobTests : IDisposable
+public class RunJobTests : GameTest
 {
-    const string Forest = "木漏れ日の森";
-    static readonly string[] Arrows = { "Up", "UpRight", "Right", "DownRight", "Down", "DownLeft", "Left", "UpLeft" };
-    readonly int mErrors = UnityEngine.Debug.errors.Count;
-
-    public void Dispose()
-    {
-        // どのジョブもエラーを出さない
-        Assert.Equal(new List<string>(), UnityEngine.Debug.errors.GetRange(mErrors, UnityEngine.Debug.errors.Count - mErrors));
-    }
-
-    /// <summary>Starts a run of the stage with the random numbers seeded; returns what the start showed.</summary>
-    public static List<string> StartRun(out GameHost game, int seed, string stage = Forest)
-    {
-        game = TestGame.Boot(false, ("saveCommon.json", "{\"mUserName\":\"テスト\"}"));
-        game.Play("press BackGround", "press " + stage);
-        UnityEngine.Random.InitState(seed);
-        return game.Run("press GameStart");
-    }
-
     static Vector2Int PlayerPos()
     {
         return CharacterManager.mPlayer.GetPosSquare();
@@ -41,11 +22,6 @@ public class RunJobTests : IDisposable
     static int Steps(Vector2Int a, Vector2Int b)
     {
         return Math.Max(Math.Abs(a.x - b.x), Math.Abs(a.y - b.y));
-    }
-
-    static string Arrow(Vector2Int dir)
-    {
-        return "press " + Arrows[Common.GetAllDirection().IndexOf(dir)];
     }
 
     /// <summary>A direction from the player to a free square of the terrain (or to a wall), or (0, 0).</summary>
@@ -123,7 +99,7 @@ public class RunJobTests : IDisposable
         var lines = new List<string>();
         for (int i = 0; i < 5 && enemy.mLifeFlg == Common.CharacterLifeFlg.Alive; i++)
         {
-            lines.AddRange(game.Run(Arrow(dir)));
+            lines.AddRange(game.Run("press " + TestGame.Arrow(dir)));
         }
         return lines;
     }
@@ -131,7 +107,8 @@ public class RunJobTests : IDisposable
     [Fact]
     public void J20_J21_StartShowsTheFirstFloorHudClockAndMap()
     {
-        List<string> lines = StartRun(out GameHost game, 1);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 1);
+        List<string> lines = TestGame.mStartLines;
         Assert.Equal(new List<string>() { "TextFloorName: 木漏れ日の森 1F", "TextPlayTime: 0:00:00", "TextHp: 30 / 30", "TextStamina: 100 / 100", "TextLv: Lv.1" },
             lines.FindAll(l => l.StartsWith("TextFloorName: ") || l == "TextPlayTime: 0:00:00" || l.StartsWith("TextHp") || l.StartsWith("TextStamina") || l.StartsWith("TextLv")));
         // 階層名のフェードが明けて、時計が進む
@@ -147,21 +124,21 @@ public class RunJobTests : IDisposable
     [Fact]
     public void J27_MoveOneSquareHoldToKeepMovingAndNotIntoAWall()
     {
-        StartRun(out GameHost game, 2);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 2);
         NoEnemies();
         Vector2Int start = PlayerPos();
         Vector2Int wall = FreeDir(Common.Terrain.Wall);
-        Assert.Empty(game.Run(Arrow(wall)));
+        Assert.Empty(game.Run("press " + TestGame.Arrow(wall)));
         Assert.Equal(start, PlayerPos());
 
         Vector2Int dir = LongestDir();
-        Assert.Contains("TextStamina: 99 / 100", game.Run(Arrow(dir)));
+        Assert.Contains("TextStamina: 99 / 100", game.Run("press " + TestGame.Arrow(dir)));
         Assert.Equal(start + dir, PlayerPos());
         Assert.Equal(1, GameData.mPlayTurn);
 
         // 押したままなら壁まで歩き続ける
-        game.Run(Arrow(dir).Replace("press", "hold"));
-        game.Run(Arrow(dir).Replace("press", "release"));
+        game.Run("hold " + TestGame.Arrow(dir));
+        game.Run("release " + TestGame.Arrow(dir));
         Assert.Equal(Common.Terrain.Wall, DungeonSquareManager.GetTerrain(PlayerPos() + dir));
         Assert.Equal(Steps(PlayerPos(), start), GameData.mPlayTurn);
         Assert.True(GameData.mPlayTurn >= 2);
@@ -170,7 +147,7 @@ public class RunJobTests : IDisposable
     [Fact]
     public void J27_DiagonalPastAWallCornerIsRefused()
     {
-        StartRun(out GameHost game, 2);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 2);
         NoEnemies();
         // 部屋の角のマスから、部屋の外側の角へ斜めに出ようとする（両脇の片方が壁）
         Rect room = DungeonSquareManager.GetRoomRect(PlayerPos());
@@ -187,9 +164,9 @@ public class RunJobTests : IDisposable
     [Fact]
     public void J28_AttackShowsTheLogLineAndTheDamageNumber()
     {
-        StartRun(out GameHost game, 3);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 3);
         Vector2Int dir = EnemyBeside(Common.EnemyId.P_Onion, out Enemy onion);
-        List<string> lines = game.Run(Arrow(dir));
+        List<string> lines = game.Run("press " + TestGame.Arrow(dir));
         int damage = 20 - onion.GetHp();
         Assert.True(damage > 0);
         Assert.Equal("Log: とげたまねぎに" + damage + "ダメージ！", lines[0]);
@@ -200,13 +177,13 @@ public class RunJobTests : IDisposable
     [Fact]
     public void J29_DashRunsUntilSomethingStopsIt()
     {
-        StartRun(out GameHost game, 2);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 2);
         NoEnemies();
         Vector2Int start = PlayerPos();
         Vector2Int dir = LongestDir();
         game.Run("press Center");
         Assert.True(GameData.mIsDash);
-        game.Run(Arrow(dir));
+        game.Run("press " + TestGame.Arrow(dir));
         Assert.True(Steps(PlayerPos(), start) >= 2);
         Assert.Equal(Common.Terrain.Wall, DungeonSquareManager.GetTerrain(PlayerPos() + dir));
     }
@@ -214,7 +191,7 @@ public class RunJobTests : IDisposable
     [Fact]
     public void J31_WaitPassesATurnOnTheSameSquare()
     {
-        StartRun(out GameHost game, 2);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 2);
         Vector2Int start = PlayerPos();
         Assert.Contains("TextStamina: 99 / 100", game.Run("press ButtonWait"));
         Assert.Equal(start, PlayerPos());
@@ -224,7 +201,7 @@ public class RunJobTests : IDisposable
     [Fact]
     public void J32_StairsWindowCancelsOrGoesDownToTheNextFloor()
     {
-        StartRun(out GameHost game, 2);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 2);
         NoEnemies();
         // 階段の隣に立つ
         Vector2Int stairs = DungeonSquareManager.mStairsPos;
@@ -237,14 +214,14 @@ public class RunJobTests : IDisposable
             }
         }
         MovePlayer(stairs - dir);
-        List<string> lines = game.Run(Arrow(dir));
+        List<string> lines = game.Run("press " + TestGame.Arrow(dir));
         Assert.Contains("TextFloor: 現在：地下 1 階", lines);
         Assert.Contains("ImgSelectBar: 下る", lines);
         Assert.Contains("ImgSelectBar: やめる", game.Run("press Down"));
         Assert.Contains("TextFloor:", game.Run("press ButtonCansel"));
         Assert.Equal(0, GameData.mFloor);
 
-        game.Play(Arrow(-dir), Arrow(dir));
+        game.Play("press " + TestGame.Arrow(-dir), "press " + TestGame.Arrow(dir));
         lines = game.Run("press Center");
         Assert.Contains("TextFloorName: 木漏れ日の森 2F", lines);
         Assert.Equal(1, GameData.mFloor);
@@ -254,7 +231,7 @@ public class RunJobTests : IDisposable
     [Fact]
     public void J40_StatusPageShowsLevelExpAndAttack()
     {
-        StartRun(out GameHost game, 2);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 2);
         List<string> lines = game.Run("press ButtonMenu");
         Assert.Equal(new List<string>() { "TextLv: 1", "TextNextExp: 10", "TextAttack: 6", "TextDefense: 0", "TextWeapon: --" }, lines.GetRange(0, 5));
         Assert.Contains("ImageSelectBar: ステータス", lines);
@@ -267,7 +244,7 @@ public class RunJobTests : IDisposable
     [Fact]
     public void J43_GiveUpReturnsToTheTitleWithoutAScore()
     {
-        StartRun(out GameHost game, 2);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 2);
         game.Play("press ButtonMenu", "press Up", "press Center", "press Down");
         Assert.Contains("TextCheck: 本当にあきらめますか？", game.Run("press Center"));
         game.Run("press Up");
@@ -279,7 +256,7 @@ public class RunJobTests : IDisposable
     [Fact]
     public void J46_EnemiesMoveAndAttackByTheirAI()
     {
-        StartRun(out GameHost game, 4);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 4);
         // 普通の敵は近づいて殴り、臆病な敵は離れ、動かない敵はその場にいる
         EnemyBeside(Common.EnemyId.P_Onion, out Enemy onion);
         Vector2Int onionPos = onion.GetPosSquare();
@@ -305,7 +282,7 @@ public class RunJobTests : IDisposable
     [Fact]
     public void J47_AnotherEnemyAppearsOutsideThePlayersRoomAfterTwentyOddTurns()
     {
-        StartRun(out GameHost game, 2);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 2);
         NoEnemies();
         for (int i = 0; i < 19; i++)
         {
@@ -324,7 +301,7 @@ public class RunJobTests : IDisposable
     [Fact]
     public void J48_J49_DefeatGivesExpAndTheDropAndLevelsUp()
     {
-        StartRun(out GameHost game, 2);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 2);
         Vector2Int dir = EnemyBeside(Common.EnemyId.S_Slime, out Enemy slime);
         slime.SetDropItem(new Item(Common.ItemId.FoodBread, false, true));
         slime.DecreaseHp(slime.GetHp() - 1);
@@ -346,7 +323,7 @@ public class RunJobTests : IDisposable
     [Fact]
     public void J54_J56_J57_DeathShowsTheResultAndTheScoreReachesTheRanking()
     {
-        StartRun(out GameHost game, 5);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 5);
         EnemyBeside(Common.EnemyId.D_Gargoyle, out Enemy gargoyle);
         CharacterManager.mPlayer.DecreaseHp(CharacterManager.mPlayer.GetHp() - 1);
         var lines = new List<string>();
@@ -372,11 +349,11 @@ public class RunJobTests : IDisposable
     [Fact]
     public void J65_J66_HitFlashEndsAndACriticalHitsEffectGoesAway()
     {
-        StartRun(out GameHost game, 3);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 3);
         Vector2Int dir = EnemyBeside(Common.EnemyId.P_Onion, out Enemy onion);
         // 急所の演出（PlaybackEnd）もアニメーションが終われば消える
         CharacterManager.mPlayer.SetCritical(100);
-        game.Run(Arrow(dir));
+        game.Run("press " + TestGame.Arrow(dir));
         Assert.True(onion.GetHp() < 20);
         Assert.Equal(0, EffectInfo.mEffectCount);
         Assert.False(onion.mIsFlash);
@@ -385,7 +362,7 @@ public class RunJobTests : IDisposable
     [Fact]
     public void EnemyInARoomWithoutThePlayerHeadsForADoorway()
     {
-        StartRun(out GameHost game, 2);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 2);
         NoEnemies();
         // プレイヤーのいない部屋の、出入口でない床に敵を置く
         Vector2Int pos = new Vector2Int(-1, -1);
@@ -412,7 +389,7 @@ public class RunJobTests : IDisposable
     [Fact]
     public void DropChanceIsThePercentageRolled()
     {
-        StartRun(out GameHost game, 2);
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 2);
         // 確率0の落とし物は落とさず、100なら必ず落とす
         var never = new EnemyData();
         var always = new EnemyData();

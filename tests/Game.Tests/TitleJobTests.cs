@@ -11,16 +11,9 @@ using Xunit;
 /// driven by its commands, checked on the screen texts and the save files.
 /// </summary>
 [Collection("Game")]
-public class TitleJobTests : IDisposable
+public class TitleJobTests : GameTest
 {
-    const string Named = "{\"mUserName\":\"テスト\"}";
-    readonly int mErrors = UnityEngine.Debug.errors.Count;
-
-    public void Dispose()
-    {
-        // どのジョブもエラーを出さない
-        Assert.Equal(new List<string>(), UnityEngine.Debug.errors.GetRange(mErrors, UnityEngine.Debug.errors.Count - mErrors));
-    }
+    const string Named = TestGame.Named;
 
     static string FirstStage()
     {
@@ -28,7 +21,7 @@ public class TitleJobTests : IDisposable
         {
             if (id != Common.DungeonId.Tutorial && id != Common.DungeonId.BossSelect)
             {
-                return DataBaseManager.mDungeonDataBase.GetDungeonData(id).GetDungeonName();
+                return TestGame.Dungeon(id);
             }
         }
         return null;
@@ -36,7 +29,7 @@ public class TitleJobTests : IDisposable
 
     static string BossSelect()
     {
-        return DataBaseManager.mDungeonDataBase.GetDungeonData(Common.DungeonId.BossSelect).GetDungeonName();
+        return TestGame.Dungeon(Common.DungeonId.BossSelect);
     }
 
     [Fact]
@@ -130,7 +123,7 @@ public class TitleJobTests : IDisposable
     {
         GameHost game = TestGame.Boot(false, ("saveCommon.json", Named));
         List<string> lines = game.Run("press BackGround").FindAll(l => l.StartsWith("UIButtonSelectDungeon: "));
-        var expected = DataBaseManager.mDungeonDataBase.GetDungeonOrder().ConvertAll(id => "UIButtonSelectDungeon: " + DataBaseManager.mDungeonDataBase.GetDungeonData(id).GetDungeonName());
+        var expected = DataBaseManager.mDungeonDataBase.GetDungeonOrder().ConvertAll(id => "UIButtonSelectDungeon: " + TestGame.Dungeon(id));
         Assert.Equal(expected, lines);
         Assert.Contains("TextTapToStart: TAP TO START", game.Run("press BackGround"));
     }
