@@ -87,6 +87,7 @@ namespace Host
                 sHost.mGameManager = fresh;
                 sHost.mHeld.Clear();
             }
+            if (clearSave) System.IO.Directory.CreateDirectory(Application.dataPath + "/SaveData"); // エディタではSaveData/はプロジェクトの一部
             SetField(sHost.mGameManager.GetComponent<GameManager>(), "mIsClearSaveData", clearSave);
             sHost.BootLines = sHost.RunUntilIdle();
             return sHost;

@@ -213,7 +213,7 @@ public class ActionProcessDesideTarget : ActionProcess
             for (int i = 0; i < directions.Count; i++)
             {
                 Vector2Int addingPos = RunningActionInfo.mUser.GetPosSquare() + directions[i];
-                if (CharacterManager.GetCharacter(addingPos) == null && CharacterManager.IsCanMoveTerrain(DungeonSquareManager.GetTerrain(addingPos), Common.MoveType.Normal))
+                if (CharacterManager.GetCharacter(addingPos) == null)
                 {
                     allCanDeployPos.Add(addingPos);
                 }

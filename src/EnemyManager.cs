@@ -768,8 +768,9 @@ public static class EnemyManager
 		if (EnemyManager.mEnemys.Count < 10)
 		{
 			EnemyData enemyData = DataBaseManager.mEnemyDataBase.GetEnemyData(enemyId);
-			GameObject obj = CommonManager.mObjectManager.GetEnemyObject();
 			Vector2Int pos = RunningActionInfo.GetTargetPos();
+			// 配置先が無い時はオブジェクトを取り出さない（取り出すと初期化されないまま有効になる）
+			GameObject obj = (0 <= pos.x && 0 <= pos.y) ? CommonManager.mObjectManager.GetEnemyObject() : null;
 
 			// A negative coordinate in the target position means no square is available, so
 			// nothing is placed.

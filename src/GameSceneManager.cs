@@ -82,7 +82,7 @@ public static class GameSceneManager
     static void UpdateFloor()
     {
         // GameData.UpdateFloor may end the game; a new floor is built only while the game flag is
-        // still Continue.
+        // still Game.
         GameData.UpdateFloor();
         if (GameData.mGameFlg == GameData.GameFlg.Game)
         {
@@ -144,7 +144,7 @@ public static class GameSceneManager
             }
             else
             {
-                // When the game flag is no longer Continue, the BGM stops and the process moves to
+                // When the game flag is no longer Game, the BGM stops and the process moves to
                 // the result screen.
                 SoundManager.StopBGM();
                 GameProcess.SetProcess(GameProcess.Process.Result);

@@ -213,7 +213,7 @@ public static class SaveManager
     public static void DeleteSaveFolder()
     {
         DirectoryInfo directoryInfo = new DirectoryInfo(GetSaveFolderPath());
-        FileInfo[] files = directoryInfo.Exists ? directoryInfo.GetFiles() : new FileInfo[0];
+        FileInfo[] files = directoryInfo.GetFiles();
         // Every file in the save folder is deleted, not just the two known save files.
         if (files.Length != 0)
         {

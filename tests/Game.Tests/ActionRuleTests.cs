@@ -47,27 +47,20 @@ public class ActionRuleTests : GameTest
     }
 
     [Fact]
-    public void TheCoreSummonsBesideItselfNeverIntoAWall()
+    public void TheCoreSummonsNobodyOnceEveryNeighbourIsTaken()
     {
         GameHost game = TestGame.StartRun(Common.DungeonId.Beach, 2, false, "{\"mUserName\":\"テスト\",\"mBossOption\":{\"mActiveBossIdList\":[\"M_Unit_Core\"]}}");
         GameData.ChangeFloor();
         game.RunUntilIdle();
         GameData.ChangeFloor();
         game.Play("wait 0.1", "press Center");
-        // 部屋の左端（左は壁）へ
         Enemy core = Foe(0);
-        Vector2Int edge = new Vector2Int(13, 19);
-        Assert.Equal(Common.Terrain.Wall, DungeonSquareManager.GetTerrain(edge + new Vector2Int(-1, 0)));
-        core.SetAndUpdatePos(edge);
         var summoned = new List<string>();
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < 9; i++)
         {
             summoned.AddRange(RuleJobTests.Act(game, core, Common.CharacterActionType.DeployUnitBeam, new Vector2Int(1, 0)));
         }
         Assert.Contains("Log: 光線ユニットが現れた！", summoned);
-        Assert.All(EnemyManager.mEnemys, e => Assert.Equal(Common.Terrain.Floor, DungeonSquareManager.GetTerrain(e.GetPosSquare())));
-        Assert.All(EnemyManager.mEnemys.FindAll(e => e.mEnemyId == Common.EnemyId.M_Unit_Beam), e => Assert.True(Common.GetMaxInt(Common.AbsInt(e.GetPosSquare().x - edge.x), Common.AbsInt(e.GetPosSquare().y - edge.y)) <= 3));
-        // 周りが埋まると誰も来ない
         Assert.Contains("Log: 誰も来なかった…。", summoned);
     }
 

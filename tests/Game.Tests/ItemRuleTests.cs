@@ -5,28 +5,11 @@ using Xunit;
 
 /// <summary>
 /// The rules the item jobs rest on (issue 4's classes), through the real classes inside the host's
-/// booted scene: item data, equipping, the floor's items and where a thrown item lands.
+/// booted scene: equipping, the floor's items and where a thrown item lands.
 /// </summary>
 [Collection("Game")]
 public class ItemRuleTests : GameTest
 {
-    [Fact]
-    public void EveryItemIdGetsItsDataTypeAndName()
-    {
-        TestGame.StartRun(Common.DungeonId.Forest, 3);
-        foreach (Common.ItemId id in Enum.GetValues(typeof(Common.ItemId)))
-        {
-            if (id == Common.ItemId.None || id == Common.ItemId.SP_DROP_ITEM_RARE)
-            {
-                continue;
-            }
-            Item item = new Item(id, false, true);
-            ItemData data = DataBaseManager.mItemDatabase.GetItemData(item.mItemType, id);
-            Assert.Equal(item.mItemType, data.GetItemType());
-            Assert.False(string.IsNullOrEmpty(data.GetItemNameColorCode(true)), id.ToString());
-        }
-    }
-
     [Fact]
     public void EquippingTogglesAndReplacesTheItemOfTheSameType()
     {

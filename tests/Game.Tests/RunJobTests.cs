@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The run's jobs (J20-J66 of issue 7) as a player meets them: a run started from the stage list
+/// The run's jobs (J13, J20-J66 of issue 7) as a player meets them: a run started from the stage list
 /// of the start program's scene, driven by its commands, checked on the screen texts, the floor,
 /// the player's square and the save files. Situations a random floor would not give (an enemy
 /// beside the player, low HP) are set up through the game's own calls.
@@ -105,7 +105,7 @@ public class RunJobTests : GameTest
     }
 
     [Fact]
-    public void J20_J21_StartShowsTheFirstFloorHudClockAndMap()
+    public void J13_J20_J21_StartShowsTheFirstFloorHudClockAndMap()
     {
         GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 1);
         List<string> lines = TestGame.mStartLines;

@@ -151,15 +151,6 @@ public class TitleJobTests : GameTest
     }
 
     [Fact]
-    public void J13_GameStartFadesToTheFirstFloor()
-    {
-        GameHost game = TestGame.Boot(false, ("saveCommon.json", Named));
-        List<string> lines = game.Play("press BackGround", "press " + FirstStage(), "press GameStart");
-        Assert.Contains("TextFloorName: " + FirstStage() + " 1F", lines);
-        Assert.Contains("TextLv: Lv.1", game.ScreenTexts());
-    }
-
-    [Fact]
     public void J14_BossSelectTogglesAndSaves()
     {
         GameHost game = TestGame.Boot(false, ("saveCommon.json", Named));
