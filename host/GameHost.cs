@@ -26,8 +26,8 @@ namespace Host
 
         /// <summary>待機の上限（ゲーム時間で5分）</summary>
         const int MaxFrames = 60 * 300;
-        /// <summary>画面がこのフレーム数変わらなければアニメーション終了とみなす</summary>
-        const int StableFrames = 6;
+        /// <summary>画面がこのフレーム数変わらなければアニメーション終了とみなす（最速のカーソル送り6フレームより短く）</summary>
+        const int StableFrames = 5;
 
         GameObject mGameManager;
         /// <summary>表示済みの文字（部品ごと）と、前のフレームの文字</summary>

@@ -448,8 +448,10 @@ public class RuleJobTests : GameTest
         Assert.Equal(6 * 10f / 255f, GameObject.Find("OptionWindowBackGround").GetComponent<Image>().color.r, 4);
         game.Play("press Down", "press Down", "press Down");
         Assert.Contains("SelectCursorSpeed: 普通", game.Run("press Right"));
-        Assert.Equal(0.15f, OptionData.GetCursorWaitTime(), 4);
-        game.Run("press Down");
+        Assert.Contains("SelectCursorSpeed: 速い", game.Run("press Right"));
+        Assert.Equal(0.1f, OptionData.GetCursorWaitTime(), 4);
+        // 速いカーソルでも押しっぱなしは一行送って入力待ちに戻る
+        Assert.DoesNotContain("! still busy after 300 s", game.Play("hold Down", "release Down"));
         Assert.Contains("SelectMapBackGround: 濃い", game.Run("press Right"));
         Assert.Equal(0.4f, GameObject.Find("MapSquares").GetComponent<Image>().color.a, 4);
         game.Run("press Down");
@@ -463,7 +465,7 @@ public class RuleJobTests : GameTest
         game = Restart();
         game.Play("press BackGround", "press " + TestGame.Dungeon(Common.DungeonId.Forest), "press GameStart", "press ButtonMenu", "press Down");
         List<string> lines = game.Run("press Down");
-        Assert.Contains("SelectCursorSpeed: 普通", lines);
+        Assert.Contains("SelectCursorSpeed: 速い", lines);
         Assert.Contains("SelectMapBackGround: 濃い", lines);
         Assert.Contains("SelectEquipInfo: 表示しない", lines);
         Assert.Equal(new List<string>() { "TextValue: 6", "TextValue: 5", "TextValue: 5" }, lines.FindAll(l => l.StartsWith("TextValue: ")));
