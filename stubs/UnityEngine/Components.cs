@@ -181,7 +181,7 @@ namespace UnityEngine
         }
     }
 
-    // No sound is made; the source records what it was asked to play (host-facing).
+    // No sound is made.
     public class AudioSource : Behaviour
     {
         [SerializeField] private AudioClip m_audioClip;
@@ -206,25 +206,16 @@ namespace UnityEngine
             set { m_Volume = value; }
         }
 
-        // Host-facing: true from Play (with a clip) until Stop; clip lengths are not known.
-        public bool isPlaying { get; private set; }
-
-        // Host-facing: the clip of the latest PlayOneShot.
-        public AudioClip lastOneShot { get; private set; }
-
         public void Play()
         {
-            isPlaying = m_audioClip != null;
         }
 
         public void PlayOneShot(AudioClip clip)
         {
-            lastOneShot = clip;
         }
 
         public void Stop()
         {
-            isPlaying = false;
         }
     }
 

@@ -49,11 +49,6 @@ namespace UnityEngine.EventSystems
             return Deliver<IPointerUpHandler>(target, (h, d) => h.OnPointerUp(d));
         }
 
-        public static bool PointerExit(GameObject target)
-        {
-            return Deliver<IPointerExitHandler>(target, (h, d) => h.OnPointerExit(d));
-        }
-
         private static bool Deliver<T>(GameObject target, Action<T, PointerEventData> call) where T : class
         {
             var data = new PointerEventData();

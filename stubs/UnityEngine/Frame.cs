@@ -69,12 +69,6 @@ namespace UnityEngine
             }
         }
 
-        // Host-facing.
-        public static void RunFrames(int count)
-        {
-            for (int i = 0; i < count; i++) RunFrame();
-        }
-
         // Calls Awake on every not yet awoken MonoBehaviour of go's subtree, if go is active in
         // the scene.
         internal static void AwakeTree(GameObject go)
@@ -217,13 +211,9 @@ namespace UnityEngine
             get { return 1f / 60f; }
         }
 
-        // Host-facing: frames run so far, and the game time at the start of this frame.
+        // Frames run so far (the frame loop counts them; the tests time fades and messages by
+        // them), and the game time at the start of this frame.
         public static int frameCount { get; internal set; }
-
-        public static float time
-        {
-            get { return (float)timeAsDouble; }
-        }
 
         internal static double timeAsDouble
         {

@@ -89,12 +89,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        // Host-facing.
-        public T AddComponent<T>() where T : Component
-        {
-            return (T)AddComponent(typeof(T));
-        }
-
         // Host-facing. A Transform type replaces the current transform (as Unity does for
         // RectTransform); other components are created with their constructor and get Awake
         // if the object is active in the scene.

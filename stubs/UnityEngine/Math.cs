@@ -232,14 +232,6 @@ namespace UnityEngine
         public byte g;
         public byte b;
         public byte a;
-
-        public Color32(byte r, byte g, byte b, byte a)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            this.a = a;
-        }
     }
 
     public struct Mathf
@@ -271,11 +263,6 @@ namespace UnityEngine
             if (minInclusive < maxExclusive) return (int)(minInclusive + sRandom.NextInt64((long)maxExclusive - minInclusive));
             if (minInclusive > maxExclusive) return (int)(minInclusive - sRandom.NextInt64((long)minInclusive - maxExclusive));
             return minInclusive;
-        }
-
-        public static float Range(float minInclusive, float maxInclusive)
-        {
-            return minInclusive + (float)sRandom.NextDouble() * (maxInclusive - minInclusive);
         }
     }
 }

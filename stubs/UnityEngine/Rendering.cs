@@ -90,14 +90,9 @@ namespace UnityEngine
         {
         }
 
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-        public float pixelsPerUnit { get; private set; }
-
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
         {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit };
+            return new Sprite();
         }
     }
 
@@ -123,13 +118,6 @@ namespace UnityEngine
         public void SetTexture(int nameID, Texture value)
         {
             mTextures[nameID] = value;
-        }
-
-        // Host-facing (Unity has it too): the texture set for a property, or null.
-        public Texture GetTexture(int nameID)
-        {
-            mTextures.TryGetValue(nameID, out Texture value);
-            return value;
         }
     }
 

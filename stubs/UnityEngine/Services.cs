@@ -67,7 +67,7 @@ namespace UnityEngine
 
     public static class Debug
     {
-        // Host-facing: every LogError message and every exception caught from an engine
+        // For the tests' check: every LogError message and every exception caught from an engine
         // message, coroutine or pointer event, in order.
         public static readonly List<string> errors = new List<string>();
 

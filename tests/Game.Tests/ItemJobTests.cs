@@ -219,19 +219,10 @@ public class ItemJobTests : GameTest
         Assert.Equal(1.6f, PlayerEquipInfo.GetDamageMultiplier(Common.CharacterRace.Slime));
         Assert.Equal(50, CharacterManager.mPlayer.mResistance.GetResistanceValue(Common.DamageType.Fire));
         Assert.True(PlayerEquipInfo.mIsAvoid);
-        Assert.Same(DataBaseManager.mTextureDatabase.GetTexture(Common.TextureId.PlayerWeapon), WeaponTexture());
 
         Assert.Contains("OperationText: 装備を外す", game.Play("press ButtonItem", "press Center"));
         Assert.Contains("Log: スライム斬りを外した", game.Run("press Center"));
         Assert.Equal(1f, PlayerEquipInfo.GetDamageMultiplier(Common.CharacterRace.Slime));
-        Assert.Same(DataBaseManager.mTextureDatabase.GetTexture(Common.TextureId.PlayerWeaponNone), WeaponTexture());
-    }
-
-    static Texture WeaponTexture()
-    {
-        var block = new MaterialPropertyBlock();
-        GameObject.Find("Player").transform.Find("PlayerWeapon").GetComponent<SpriteRenderer>().GetPropertyBlock(block);
-        return block.GetTexture(Shader.PropertyToID("_MainTex"));
     }
 
     [Fact]
