@@ -199,7 +199,7 @@ public class ItemJobTests : GameTest
     }
 
     [Fact]
-    public void J36_EquippingChangesStatusSkillsAndSpritesAndTakesATurn()
+    public void J36_EquippingChangesStatusAndSkillsAndTakesATurn()
     {
         GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 3);
         Give(Common.ItemId.W_SlimeBane);
