@@ -152,10 +152,10 @@ public class ActionProcessMotion : ActionProcess
         }
 
         bool isFinishActionMove = false;
-        if (mUserActionMoveType != Common.ActionMoveType.None
-            || mTargetActionMoveType != Common.ActionMoveType.None)
+        if (mUserActionMoveType > Common.ActionMoveType.Stay
+            || mTargetActionMoveType > Common.ActionMoveType.Stay)
         {
-            if (mUserActionMoveType != Common.ActionMoveType.None)
+            if (mUserActionMoveType > Common.ActionMoveType.Stay)
             {
                 if (RunningActionInfo.mUser.mIsAction == false)
                 {
@@ -240,11 +240,11 @@ public class ActionProcessMotion : ActionProcess
             FirstProcess();
         }
 
-        if (mUserActionMoveType != Common.ActionMoveType.None)
+        if (mUserActionMoveType > Common.ActionMoveType.Stay)
         {
             RunningActionInfo.mUser.UpdateActionMove(mUserOneFrameMove);
         }
-        else if (mTargetActionMoveType != Common.ActionMoveType.None)
+        else if (mTargetActionMoveType > Common.ActionMoveType.Stay)
         {
             for (int i = 0; i < RunningActionInfo.mTargetCharacters.Count; i++)
             {

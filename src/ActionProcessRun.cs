@@ -24,7 +24,7 @@ public class ActionProcessRun : ActionProcess
         mMoveTime = 0;
         mMoveTimeMax = 0;
         mMoveDistOneFrame = new Vector3(0, 0, 0);
-        mAfterPosSquare = new Vector2Int(0, 0);
+        mAfterPosSquare = RunningActionInfo.mUser.mAfterPosSquare;
 
         Vector2Int characterPosDifference = (CharacterManager.mPlayer.mAfterPosSquare - RunningActionInfo.mUser.mAfterPosSquare);
         int x = Common.AbsInt(characterPosDifference.x);

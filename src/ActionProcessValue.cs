@@ -97,7 +97,7 @@ public class ActionProcessValue : ActionProcess
                     // A positive ratio replaces the random amount.
                     if (mRatio > 0)
                     {
-                        add = Mathf.CeilToInt((float)mRatio / (float)GetRatioDenominator(character));
+                        add = Mathf.CeilToInt(GetRatioDenominator(character) * ((float)mRatio / 100.0f));
                     }
                     character.AddHp(add);
                 }

@@ -38,7 +38,8 @@ public class ActionProcessWarp : ActionProcess
         {
             List<Vector2Int> dirction = Common.GetDirectionVH();
             // This takes the first neighbouring square in direction order that is a free path
-            // square. If none is free, pos stays at (0, 0).
+            // square. If none is free, the target stays on its square.
+            pos = RunningActionInfo.mTargetCharacters[0].mAfterPosSquare;
             for (int i = 0; i < dirction.Count; i++)
             {
                 Vector2Int temp = CharacterManager.mPlayer.mAfterPosSquare + dirction[i];

@@ -59,9 +59,9 @@ public class Conditions // 状態異常の管理
 			{
 				if (conditionType == mConditions[i].mConditionType)
 				{
-					// Removes every matching entry; the index is not stepped back, so two entries
-					// next to each other could leave one behind.
+					// Removes every matching entry, stepping the index back after each one.
 					mConditions.RemoveAt(i);
+					i--;
 
 					UpdateConditionIcon();
 				}
@@ -232,7 +232,7 @@ public class Conditions // 状態異常の管理
 				}
 
 				// 眠り状態が治った時は覚醒顔に変更する
-				if (mConditions[i].mConditionType == Common.ConditionType.Sleep)
+				if (mConditions[i].mConditionType == Common.ConditionType.Sleep && this == CharacterManager.mPlayer.mConditions)
 				{
 					CharacterManager.mPlayer.ChangeAnimation(Common.AnimationType.Wait, false);
 				}

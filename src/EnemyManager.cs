@@ -139,7 +139,7 @@ public static class EnemyManager
     /// </summary>
     public static void SetAppearInfo()
     {
-		Debug.Log("通常の敵の出現率 : " + GameData.DungeonFloorInfo().GetNormalAppearInfo().GetAppearProbability());
+		Debug.Log("通常の敵の出現率 : " + GameData.DungeonFloorInfo().GetNormalAppearInfo()?.GetAppearProbability());
 		mNormalAppearList = GameData.DungeonFloorInfo().GetNormalAppearInfo();
         mRareAppearList = GameData.DungeonFloorInfo().GetRareAppearInfo();
 

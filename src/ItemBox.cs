@@ -4,8 +4,7 @@ using UnityEngine;
 public static class ItemBox
 {
     /// <summary>
-    /// Equipped items are flagged on each item; mEquippedCount is read in GetItemNo but never
-    /// changed here.
+    /// Equipped items are flagged on each item; mEquippedCount is never changed here.
     /// </summary>
     static List<Item> mItems;            //アイテム
     public static int mEquippedCount { get; private set; }
@@ -215,9 +214,7 @@ public static class ItemBox
         {
             if(mItems[i].mItemType == itemType)
             {
-                // This skips slots below mEquippedCount rather than checking each item's equipped
-                // flag.
-                if(i >= mEquippedCount)
+                if (!mItems[i].IsEquiped())
                 {
                     itemBoxNo.Add(i);
                 }

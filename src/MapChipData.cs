@@ -72,9 +72,9 @@ public class MapChipData
                 // 上下に壁
                 if (toAboveOrBellow == Terrain.No)
                 {
-                    // Vertical wall first: a vertical wall outranks horizontal and diagonal ones,
-                    // and water is checked only inside each wall case.
-                    if (toLeftOrRight == Terrain.No && diagonallyRightOrLeft == Terrain.No) { return AroundWallInfo.F_All_Wall; }
+                    // Vertical wall first: with a horizontal wall too it is all wall, otherwise it
+                    // outranks the diagonal one, and water is checked only inside each wall case.
+                    if (toLeftOrRight == Terrain.No) { return AroundWallInfo.F_All_Wall; }
 
                     // 左右が水
                     if (toLeftOrRight == Terrain.Water) { return AroundWallInfo.F_Ver_Wall_Hor_Water; }

@@ -341,10 +341,9 @@ public class Player : Character
 			{
 	            CharacterManager.AddStockAction(this, CharacterActionType.LevelUp, GetDirection());
 				mLevelUpFlg = true;
-
-				UpdateLvDisplay();
-				UpdateHpDisplay();
 			}
+			UpdateLvDisplay();
+			UpdateHpDisplay();
         }
 
         UpdateExpDisplay();

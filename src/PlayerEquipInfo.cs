@@ -244,6 +244,7 @@ public static class PlayerEquipInfo
             else{
                 // 装備しているスキルをクリア
                 ClearSkillAccessory();
+                CharacterManager.mPlayer.ChangeMoveType(MoveType.Normal);
                 // マップ上のキャラクターアイコン表示を更新
                 MapManager.UpdateCharacterMapIcon();
                 // マップ上のアイテムアイコン表示を更新

@@ -90,9 +90,8 @@ public class SkillWindowLine
         }
         else
         {
-            // mIsSealed is not reset here. Empty rows are still kept unusable by their None action
-            // type.
             mIcon.enabled = false;
+            mIsSealed = false;
 
             mTextSkillName.text = "";
             mCost = 0;

@@ -67,7 +67,7 @@ public static class T_MenuManager
     {
         // The step is the distance divided by SlideTime, so the slide takes about SlideTime calls
         // of UpdateMenu.
-        AddMenuWindowPos(new Vector2(-((mHidePosLicense.x - mDefaultPosMenu.x) / Constant.TitleMenu.SlideTime), 0));
+        AddMenuWindowPos(new Vector2(-((mHidePosMenu.x - mDefaultPosMenu.x) / Constant.TitleMenu.SlideTime), 0));
         // The window is snapped onto the default position, so overshooting on the last step leaves
         // no leftover offset.
         if (mMenuWindowRectTransform.anchoredPosition.x <= mDefaultPosMenu.x)
@@ -84,7 +84,7 @@ public static class T_MenuManager
     /// </summary>
     private static void SlideWindowHide()
     {
-        AddMenuWindowPos(new Vector2(((mHidePosLicense.x - mDefaultPosMenu.x) / Constant.TitleMenu.SlideTime), 0));
+        AddMenuWindowPos(new Vector2(((mHidePosMenu.x - mDefaultPosMenu.x) / Constant.TitleMenu.SlideTime), 0));
         // The slide out snaps to the hidden spot and then returns to the idle title screen.
         if (mMenuWindowRectTransform.anchoredPosition.x >= mHidePosMenu.x)
         {

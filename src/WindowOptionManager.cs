@@ -243,11 +243,10 @@ public class WindowOptionManager : MenuWindowBase
         // キャンセルの押下
         if (InputManager.GetInputCancel())
         {
-            // Only the cursor-speed and map-background arrows are hidden here. The equipment-info
-            // arrows are left as they are.
             WindowManager.MenuWindowChangeProcessSelect();
             mSelectCursorSpeed.HideSideIcon();
             mSelectMapBackGround.HideSideIcon();
+            mSelectEquipInfo.HideSideIcon();
 
             SoundManager.PlaySE(Common.SE_Id.Cancel);
             return;

@@ -114,6 +114,13 @@ public class ActionRuleTests : GameTest
         RuleJobTests.Act(game, runner, Common.CharacterActionType.Charge, -dir);
         Vector2Int ran = c + dir * 4 - runner.GetPosSquare();
         Assert.Contains(ran, new List<Vector2Int>() { -dir * 2, -dir * 3 });
+        // 一直線にいなければ突進しない、プレイヤーの上下左右に空いた通路がなければ背後へワープしない
+        Vector2Int off = DungeonSquareManager.GetFloorPosList().Find(p => CharacterManager.GetCharacter(p) == null && p.x != c.x && p.y != c.y && Math.Abs(p.x - c.x) != Math.Abs(p.y - c.y));
+        runner.SetAndUpdatePos(off);
+        RuleJobTests.Act(game, runner, Common.CharacterActionType.Charge, -dir);
+        Assert.Equal(off, runner.GetPosSquare());
+        RuleJobTests.Act(game, runner, Common.CharacterActionType.WarpBehind, -dir);
+        Assert.Equal(off, runner.GetPosSquare());
     }
 
     [Fact]
@@ -137,6 +144,31 @@ public class ActionRuleTests : GameTest
         int hp = Foe(1).GetHp();
         RuleJobTests.Act(game, Foe(2), Common.CharacterActionType.UnitRepair, new Vector2Int(0, -1));
         Assert.Equal(Math.Min(hp + 5, Foe(1).GetHpMax()), Foe(1).GetHp());
+        // 割合で最大HPを増やす（最大HPの1割）
+        int max = Me.GetHpMax();
+        RunningActionInfo.Reset(Me);
+        RunningActionInfo.AddTargetCharacter(Me);
+        bool finished = false;
+        new ActionProcessValue(Common.TargetValue.Hp, Common.WhatToDoValue.Add, 0, 0, 10, false).Run(ref finished);
+        Assert.Equal(max + Mathf.CeilToInt(max * 0.1f), Me.GetHpMax());
+    }
+
+    [Fact]
+    public void MotionNudgesTheTargetsWhileTheUserStays()
+    {
+        GameHost game = TestGame.StartRun(Common.DungeonId.Forest, 5);
+        RuleJobTests.Stage(new Vector2Int(1, 0));
+        RunningActionInfo.Reset(Me);
+        RunningActionInfo.AddTargetCharacter(Foe(0));
+        var motion = new ActionProcessMotion(Common.AnimationType.None, false, false, Common.ActionMoveType.Stay, Common.ActionMoveType.DirLittle, Common.SE_Id.None, 0, 0);
+        float x = Foe(0).GetOriginalPos().x;
+        bool moved = false, finished = false;
+        for (int i = 0; i < 100 && !finished; i++)
+        {
+            motion.Run(ref finished);
+            moved |= Foe(0).GetOriginalPos().x != x;
+        }
+        Assert.True(moved && finished);
     }
 
     [Fact]

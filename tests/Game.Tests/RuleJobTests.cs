@@ -399,6 +399,13 @@ public class RuleJobTests : GameTest
         Assert.Contains("Log: 水かきの腕輪を外した", game.Run("press Center"));
         Assert.NotEqual(Common.Terrain.Water, DungeonSquareManager.GetTerrain(Me.GetPosSquare()));
         Assert.NotEqual(water, Me.GetPosSquare());
+        // 封印された腕輪では泳げない
+        ItemBox.UpdateEquip(0);
+        ItemBox.RandomSealed();
+        Me.SetAndUpdatePos(water - dir);
+        CommonManager.mArrowButtonManager.UpdateButtonImageArrow();
+        game.Run("press " + TestGame.Arrow(dir));
+        Assert.Equal(water - dir, Me.GetPosSquare());
     }
 
     //-------------------------------------------------------------------------

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using Host;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -185,7 +186,21 @@ public class TitleJobTests : GameTest
     public void J16_MenuSlidesInAndOut()
     {
         GameHost game = TestGame.Boot();
-        Assert.Equal(new List<string>() { "License: ライセンス", "Credit: クレジット", "ClearData: データ削除" }, game.Run("press MenuButton"));
+        // 押すとメニューが SlideTime フレームかけて滑り込む
+        GameObject button = GameObject.Find("MenuButton");
+        RectTransform menu = GameObject.Find("MenuBackGround").GetComponent<RectTransform>();
+        ExecuteEvents.PointerDown(button);
+        List<string> lines = game.RunFrames(1);
+        ExecuteEvents.PointerUp(button);
+        int moves = 0;
+        for (int i = 0; i < 30; i++)
+        {
+            float x = menu.anchoredPosition.x;
+            lines.AddRange(game.RunFrames(1));
+            moves += menu.anchoredPosition.x != x ? 1 : 0;
+        }
+        Assert.Equal(Constant.TitleMenu.SlideTime, moves);
+        Assert.Equal(new List<string>() { "License: ライセンス", "Credit: クレジット", "ClearData: データ削除" }, lines);
         Assert.Equal(new List<string>() { "License:", "Credit:", "ClearData:" }, game.Run("press MenuButton"));
         Assert.Equal(new List<string>() { "TextTapToStart: TAP TO START", "TextApiVersion: ver 1.0" }, game.ScreenTexts());
     }
