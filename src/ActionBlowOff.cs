@@ -164,13 +164,13 @@ public class ActionProcessBlowOff : ActionProcess
 
 						UIManager.CreateDamageText(RunningActionInfo.mTargetCharacters[data.mTargetNo].GetOriginalPos(), damage);
 
-						Character target = CharacterManager.GetCharacterUsingDisplayPos(RunningActionInfo.mTargetCharacters[data.mTargetNo].mPosSquareDisplay + data.mMoveDir);
+						Character blocker = CharacterManager.GetCharacterUsingDisplayPos(RunningActionInfo.mTargetCharacters[data.mTargetNo].mPosSquareDisplay + data.mMoveDir);
 
-						if(target != null)
+						if(blocker != null)
 						{
-							int damage2 = target.Damage(10);
+							int blockerDamage = blocker.Damage(10);
 
-							UIManager.CreateDamageText(target.GetOriginalPos(), damage2);
+							UIManager.CreateDamageText(blocker.GetOriginalPos(), blockerDamage);
 						}
 					}
 				}

@@ -227,14 +227,14 @@ public class ActionProcessDesideTarget : ActionProcess
         }
         else if (mEffectRange == Common.EffectRange.AroundEnemyDamage)
         {
-            List<Vector2Int> aroundPos = Common.GetAllDirection();
+            List<Vector2Int> directions = Common.GetAllDirection();
             Character target = null;
             // Starting at 100 (not 1.0) means any enemy with an HP ratio below 100 qualifies, so
             // the first adjacent enemy is always a candidate; ties keep the earlier one.
             float damagePercent = 100;
-            foreach (var pos in aroundPos)
+            foreach (var direction in directions)
             {
-                Character enemy = EnemyManager.GetEnemy(targetPos + pos);
+                Character enemy = EnemyManager.GetEnemy(targetPos + direction);
                 if (enemy != null)
                 {
                     // The cast to float avoids integer division, which would make every ratio 0 or

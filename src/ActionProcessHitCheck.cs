@@ -10,11 +10,11 @@ public class ActionProcessHitCheck : ActionProcess
     private bool mIsCritical;
 
     /// <summary>
-    /// isHit is a hit percentage from 0 to 100, not a flag.
+    /// hitProbability is a hit percentage from 0 to 100.
     /// </summary>
-    public ActionProcessHitCheck(int isHit, bool isCritical)
+    public ActionProcessHitCheck(int hitProbability, bool isCritical)
     {
-        mHitProbability = isHit;
+        mHitProbability = hitProbability;
         mIsCritical = isCritical;
     }
 

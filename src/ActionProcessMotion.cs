@@ -30,7 +30,7 @@ public class ActionProcessMotion : ActionProcess
 
     public ActionProcessMotion(
         Common.AnimationType animationType, // アニメーション無し：None
-        bool isFinished, // アニメーションが終わるまで待つか
+        bool isWaitAnimationFinished, // アニメーションが終わるまで待つか
         bool keepAnimation, // アニメーション開始時に前のアニメーションを継続するか
         Common.ActionMoveType userMoveType, // 行動者の移動
         Common.ActionMoveType targetMoveType, // 対象の移動
@@ -44,7 +44,7 @@ public class ActionProcessMotion : ActionProcess
     {
         mIsTargetPlayer = isTargetPlayer;
         mAnimationType = animationType;
-        mIsWaitAnimationFinished = isFinished;
+        mIsWaitAnimationFinished = isWaitAnimationFinished;
         mIsKeepAnimation = keepAnimation;
         mUserActionMoveType = userMoveType;
         mTargetActionMoveType = targetMoveType;

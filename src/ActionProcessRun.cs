@@ -40,10 +40,10 @@ public class ActionProcessRun : ActionProcess
             );
             RunningActionInfo.mUser.SetDirection(direction);
 
-            int end = Common.GetMaxInt(x, y);
-            // Distance capped at 4; e.g. distance 6 gives GetRandomInt(2,4). Upper-bound
-            // exclusivity follows GetRandomInt, and a distance under 2 gives a reversed range.
-            int runTime = Common.GetRandomInt(2, Common.GetMinInt(end, 4));
+            int distance = Common.GetMaxInt(x, y);
+            // Distance capped at 4; e.g. distance 6 gives GetRandomInt(2,4), which excludes 4, and a
+            // distance under 2 gives a reversed range.
+            int runTime = Common.GetRandomInt(2, Common.GetMinInt(distance, 4));
             int moveTime = OptionData.GetCharacterMoveTime();
 
             Vector3 pos1 = DungeonSquareManager.GetSquareOriginalPos(RunningActionInfo.mUser.mAfterPosSquare);

@@ -42,12 +42,12 @@ public class ActionProcessWarp : ActionProcess
             pos = RunningActionInfo.mTargetCharacters[0].mAfterPosSquare;
             for (int i = 0; i < dirction.Count; i++)
             {
-                Vector2Int temp = CharacterManager.mPlayer.mAfterPosSquare + dirction[i];
-                if ((DungeonSquareManager.GetTerrain(temp) == Common.Terrain.Way) && (CharacterManager.GetCharacter(temp) == null))
+                Vector2Int aroundPos = CharacterManager.mPlayer.mAfterPosSquare + dirction[i];
+                if ((DungeonSquareManager.GetTerrain(aroundPos) == Common.Terrain.Way) && (CharacterManager.GetCharacter(aroundPos) == null))
                 {
                     // When facing is requested, the target turns opposite to the offset, which is
                     // toward the player.
-                    pos = temp; if (mIsFacePlayer) { RunningActionInfo.mTargetCharacters[0].SetDirection(-dirction[i]); } break;
+                    pos = aroundPos; if (mIsFacePlayer) { RunningActionInfo.mTargetCharacters[0].SetDirection(-dirction[i]); } break;
                 }
             }
         }

@@ -137,8 +137,8 @@ public class ActionTrigger
                 List<Vector2Int> direction = Common.GetAllDirection();
                 for (int i = 0; i < direction.Count; i++)
                 {
-                    Vector2Int temp = CharacterManager.mPlayer.mAfterPosSquare + direction[i];
-                    if ((DungeonSquareManager.GetTerrain(temp) == Common.Terrain.Way) && (CharacterManager.GetCharacter(temp) == null))
+                    Vector2Int aroundPos = CharacterManager.mPlayer.mAfterPosSquare + direction[i];
+                    if ((DungeonSquareManager.GetTerrain(aroundPos) == Common.Terrain.Way) && (CharacterManager.GetCharacter(aroundPos) == null))
                     {
                         return true;
                     }
@@ -155,10 +155,10 @@ public class ActionTrigger
                 Rect rect = room_playerRect;
                 if (rect.IsInRect(RunningActionInfo.mUser.mAfterPosSquare))
                 {
-                    Vector2Int card = CharacterManager.mPlayer.mAfterPosSquare - RunningActionInfo.mUser.mAfterPosSquare;
-                    if ((Common.AbsInt(card.x) == Common.AbsInt(card.y))
-                       || (card.x == 0)
-                       || (card.y == 0))
+                    Vector2Int offset = CharacterManager.mPlayer.mAfterPosSquare - RunningActionInfo.mUser.mAfterPosSquare;
+                    if ((Common.AbsInt(offset.x) == Common.AbsInt(offset.y))
+                       || (offset.x == 0)
+                       || (offset.y == 0))
                     {
                         return true;
                     }
@@ -173,12 +173,12 @@ public class ActionTrigger
                 Rect rect = room_playerRect;
                 if (rect.IsInRect(RunningActionInfo.mUser.mAfterPosSquare))
                 {
-                    Vector2Int card = CharacterManager.mPlayer.mAfterPosSquare - RunningActionInfo.mUser.mAfterPosSquare;
-                    int x = Common.AbsInt(card.x);
-                    int y = Common.AbsInt(card.y);
+                    Vector2Int offset = CharacterManager.mPlayer.mAfterPosSquare - RunningActionInfo.mUser.mAfterPosSquare;
+                    int x = Common.AbsInt(offset.x);
+                    int y = Common.AbsInt(offset.y);
                     // The same as the rule above, but the distance along the longer axis must
                     // exceed 2. For example, an offset of (3, 3) qualifies and (2, 2) does not.
-                    if (((x == y) || (card.x == 0) || (card.y == 0)) && (Common.GetMaxInt(x, y) > 2))
+                    if (((x == y) || (offset.x == 0) || (offset.y == 0)) && (Common.GetMaxInt(x, y) > 2))
                     {
                         return true;
                     }

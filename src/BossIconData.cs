@@ -11,5 +11,5 @@ public class BossIconData
     [SerializeField] private Sprite mBossIcon;
 
     public EnemyId GetEnemyId() { return menemyId; }
-    public Sprite mGetIcon() { return mBossIcon; }
+    public Sprite GetIcon() { return mBossIcon; }
 }

@@ -40,9 +40,9 @@ public class CharacterAction : ScriptableObject
 
     public CharacterActionInfo SetActionInfo()
     {
-        CharacterActionInfo mActionInfo = new CharacterActionInfo();
-        mActionInfo.SetConsumeCost(mIsConsumeCost);
-        mActionInfo.SetCameraTrack(mIsTrackCamera);
+        CharacterActionInfo characterActionInfo = new CharacterActionInfo();
+        characterActionInfo.SetConsumeCost(mIsConsumeCost);
+        characterActionInfo.SetCameraTrack(mIsTrackCamera);
         if (mIsRandom)
         {
             // In random mode, one list is picked, with no trigger, so it always qualifies.
@@ -53,7 +53,7 @@ public class CharacterAction : ScriptableObject
             {
                 actionInfo.AddAction(mActionsList[no].mActions[j].GetActionProcess());
             }
-            mActionInfo.AddActionInfo(actionInfo);
+            characterActionInfo.AddActionInfo(actionInfo);
         }
         else
         {
@@ -68,10 +68,10 @@ public class CharacterAction : ScriptableObject
                     // qualifies.
                     actionInfo.AddTrigger(new ActionTrigger(mActionsList[i].GetTriggerCondition(), mActionsList[i].GetTargetValue(), mActionsList[i].GetValueCondition(), mActionsList[i].GetValue(), mActionsList[i].GetValueIsPercent()));
                 }
-                mActionInfo.AddActionInfo(actionInfo);
+                characterActionInfo.AddActionInfo(actionInfo);
             }
         }
 
-        return mActionInfo;
+        return characterActionInfo;
     }
 }

@@ -560,7 +560,7 @@ public static class CharacterManager
 			return false;
 		}
 
-		Vector2Int direction2 = mPlayer.GetDirection();
+		Vector2Int dashDirection = mPlayer.GetDirection();
 
 		var enemyPosList = EnemyManager.GetEnemyPosList();
 
@@ -568,11 +568,11 @@ public static class CharacterManager
 
 		// Checks the three front squares plus both sides: an enemy in any of them stops the dash,
 		// and an item or the stairs stops it too unless straight ahead.
-		var checkDirectionList = Common.GetThreeDirection(direction2);
+		var checkDirectionList = Common.GetThreeDirection(dashDirection);
 
-		checkDirectionList.Add(Common.GetRightDirection(direction2));
+		checkDirectionList.Add(Common.GetRightDirection(dashDirection));
 
-		checkDirectionList.Add(Common.GetLeftDirection(direction2));
+		checkDirectionList.Add(Common.GetLeftDirection(dashDirection));
 
 		foreach (var checkDir in checkDirectionList)
 		{
@@ -583,7 +583,7 @@ public static class CharacterManager
 				return false;
 			}
 
-			if (checkDir != direction2)
+			if (checkDir != dashDirection)
 			{
 				if (itemObejctPosList.Contains(checkPos) || checkPos == DungeonSquareManager.mStairsPos)
 				{
@@ -592,9 +592,9 @@ public static class CharacterManager
 			}
 		}
 
-		if (direction2.x != 0 && direction2.y != 0)
+		if (dashDirection.x != 0 && dashDirection.y != 0)
 		{
-			var sideDirectionList = Common.GetSideDirection(direction2);
+			var sideDirectionList = Common.GetSideDirection(dashDirection);
 
 			int enemyCont = 0;
 
@@ -624,7 +624,7 @@ public static class CharacterManager
 		{
 			// Lists way squares around this one, leaving out the one the player came from; two or
 			// more means a fork.
-			var wayDirList = DungeonSquareManager.GetTerrainDirList(posSquare, Common.Terrain.Way, -direction2);
+			var wayDirList = DungeonSquareManager.GetTerrainDirList(posSquare, Common.Terrain.Way, -dashDirection);
 
 			if (wayDirList.Count >= 2)// 分岐している場合は止める
 			{

@@ -31,9 +31,9 @@ public static class DataBaseManager
         mPlayerDatabase = dataBaseManager.transform.Find("PlayerDatabase").GetComponent<PlayerDatabase>();
         mMapChipDatabase = dataBaseManager.transform.Find("MapChipDatabase").GetComponent<MapChipDatabase>();
         // The CharacterActionDatabase and ActionDatabase components sit on the same child object.
-        Component component = dataBaseManager.transform.Find("CharacterActionDatabase");
-        mCharacterActionDatabase = component.GetComponent<CharacterActionDatabase>();
-        mActionDatabase = component.GetComponent<ActionDatabase>();
+        Component characterActionChild = dataBaseManager.transform.Find("CharacterActionDatabase");
+        mCharacterActionDatabase = characterActionChild.GetComponent<CharacterActionDatabase>();
+        mActionDatabase = characterActionChild.GetComponent<ActionDatabase>();
         mIconDatabase = dataBaseManager.transform.Find("IconDatabase").GetComponent<IconDatabase>();
         mItemDatabase = dataBaseManager.transform.Find("ItemDatabase").GetComponent<ItemDatabase>();
         mTextureDatabase = dataBaseManager.transform.Find("TextureDatabase").GetComponent<TextureDatabase>();

@@ -71,29 +71,29 @@ public class Enemy : Character
 		// empty list always allows the action.
 		for(int i = 0; i < mEnemyActions[actionNo].mTriggerConditions.Count; i++)
 		{
-			Common.TriggerCondition triggerConditions = mEnemyActions[actionNo].mTriggerConditions[i];
-			if(triggerConditions == Common.TriggerCondition.CanAttackPlayer)
+			Common.TriggerCondition triggerCondition = mEnemyActions[actionNo].mTriggerConditions[i];
+			if(triggerCondition == Common.TriggerCondition.CanAttackPlayer)
 			{
 				if(CharacterManager.IsCanAttack(mPosSquare, GetDirectionForPlayer(), "PlayerTag") == false)
 				{
 					return false;
 				}
 			}
-			else if(triggerConditions == Common.TriggerCondition.DropItemNone)
+			else if(triggerCondition == Common.TriggerCondition.DropItemNone)
 			{
 				if(mDropItem != null)
 				{
 					return false;
 				}
 			}
-			else if(triggerConditions == Common.TriggerCondition.TargetPlayer)
+			else if(triggerCondition == Common.TriggerCondition.TargetPlayer)
 			{
 				if(mTargetInfo != Common.EnemyTatget.Player)
 				{
 					return false;
 				}
 			}
-			else if(triggerConditions == Common.TriggerCondition.HinderPlayer)
+			else if(triggerCondition == Common.TriggerCondition.HinderPlayer)
 			{
 				if(DungeonSquareManager.GetTerrain(CharacterManager.mPlayer.mAfterPosSquare) != Common.Terrain.Doorway)
 				{
@@ -118,7 +118,7 @@ public class Enemy : Character
 					return false;
 				}
 			}
-			else if(triggerConditions == Common.TriggerCondition.InTheRoom)
+			else if(triggerCondition == Common.TriggerCondition.InTheRoom)
 			{
 				Common.Terrain terrain = DungeonSquareManager.GetTerrain(mPosSquare);
 				// Room terrains are assumed to be a contiguous enum range from RoomS to RoomLX.
@@ -127,7 +127,7 @@ public class Enemy : Character
 					return false;
 				}
 			}
-			else if(triggerConditions == Common.TriggerCondition.StraightLinePlayer)
+			else if(triggerCondition == Common.TriggerCondition.StraightLinePlayer)
 			{
 				Rect roomRect = DungeonSquareManager.GetRoomRect(CharacterManager.mPlayer.mAfterPosSquare);
 
@@ -147,7 +147,7 @@ public class Enemy : Character
 					return false;
 				}
 			}
-			else if(triggerConditions == Common.TriggerCondition.StraightLinePlayer_2)
+			else if(triggerCondition == Common.TriggerCondition.StraightLinePlayer_2)
 			{
 				Rect roomRect = DungeonSquareManager.GetRoomRect(CharacterManager.mPlayer.mAfterPosSquare);
 
@@ -171,13 +171,13 @@ public class Enemy : Character
 					return false;
 				}
 			}
-			else if(triggerConditions == Common.TriggerCondition.ArroundEnemy)
+			else if(triggerCondition == Common.TriggerCondition.ArroundEnemy)
 			{
 				bool isArroundEnemy = false;
-				List<Vector2Int> vhDirList = Common.GetAllDirection();
-				for(int j = 0; j < vhDirList.Count; j++)
+				List<Vector2Int> allDirList = Common.GetAllDirection();
+				for(int j = 0; j < allDirList.Count; j++)
 				{
-					Character enemy = EnemyManager.GetEnemy(mPosSquare + vhDirList[j]);
+					Character enemy = EnemyManager.GetEnemy(mPosSquare + allDirList[j]);
 					if(enemy != null)
 					{
 						isArroundEnemy = true;
@@ -190,7 +190,7 @@ public class Enemy : Character
 					return false;
 				}
 			}
-			else if(triggerConditions == Common.TriggerCondition.SamePlayerRoom)
+			else if(triggerCondition == Common.TriggerCondition.SamePlayerRoom)
 			{
 				Rect roomRect = DungeonSquareManager.GetRoomRect(CharacterManager.mPlayer.mAfterPosSquare);
 
@@ -199,21 +199,21 @@ public class Enemy : Character
 					return false;
 				}
 			}
-			else if(triggerConditions == Common.TriggerCondition.PlayerNotSleep)
+			else if(triggerCondition == Common.TriggerCondition.PlayerNotSleep)
 			{
 				if(CharacterManager.mPlayer.mConditions.IsActive(Common.ConditionType.Sleep))
 				{
 					return false;
 				}
 			}
-			else if(triggerConditions == Common.TriggerCondition.PlayerNotDefenseDown)
+			else if(triggerCondition == Common.TriggerCondition.PlayerNotDefenseDown)
 			{
 				if(CharacterManager.mPlayer.mConditions.IsActive(Common.ConditionType.DefenseDown))
 				{
 					return false;
 				}
 			}
-			else if(triggerConditions == Common.TriggerCondition.PlayerHpMaxMoreInit)
+			else if(triggerCondition == Common.TriggerCondition.PlayerHpMaxMoreInit)
 			{
 				// Compares against the HP gained at level 1, so this passes only once the player's
 				// max HP exceeds that starting value.
@@ -222,7 +222,7 @@ public class Enemy : Character
 					return false;
 				}				
 			}
-			else if(triggerConditions == Common.TriggerCondition.AroundDeploy)
+			else if(triggerCondition == Common.TriggerCondition.AroundDeploy)
 			{
 				List<Vector2Int> defaultDirList = Common.GetAllDirection();
 				for(int b = 0; b < defaultDirList.Count; b++)
@@ -234,19 +234,19 @@ public class Enemy : Character
 				}
 				return false;
 			}
-			else if(triggerConditions == Common.TriggerCondition.NoEnemyUnitButtle)
+			else if(triggerCondition == Common.TriggerCondition.NoEnemyUnitButtle)
 			{
 				return !EnemyManager.IsExistEnemy(Common.EnemyId.M_Unit_Buttle);
 			}
-			else if(triggerConditions == Common.TriggerCondition.NoEnemyUnitBeam)
+			else if(triggerCondition == Common.TriggerCondition.NoEnemyUnitBeam)
 			{
 				return !EnemyManager.IsExistEnemy(Common.EnemyId.M_Unit_Beam);
 			}
-			else if(triggerConditions == Common.TriggerCondition.NoEnemyUnitRepair)
+			else if(triggerCondition == Common.TriggerCondition.NoEnemyUnitRepair)
 			{
 				return !EnemyManager.IsExistEnemy(Common.EnemyId.M_Unit_Repair);
 			}
-			else if(triggerConditions == Common.TriggerCondition.ArroundEnemyDamage)
+			else if(triggerCondition == Common.TriggerCondition.ArroundEnemyDamage)
 			{
 				List<Vector2Int> defaultDirList = Common.GetAllDirection();
 				for(int b = 0; b < defaultDirList.Count; b++)

@@ -770,13 +770,13 @@ public static class EnemyManager
 			EnemyData enemyData = DataBaseManager.mEnemyDataBase.GetEnemyData(enemyId);
 			Vector2Int pos = RunningActionInfo.GetTargetPos();
 			// 配置先が無い時はオブジェクトを取り出さない（取り出すと初期化されないまま有効になる）
-			GameObject obj = (0 <= pos.x && 0 <= pos.y) ? CommonManager.mObjectManager.GetEnemyObject() : null;
+			GameObject enemyObject = (0 <= pos.x && 0 <= pos.y) ? CommonManager.mObjectManager.GetEnemyObject() : null;
 
 			// A negative coordinate in the target position means no square is available, so
 			// nothing is placed.
-			if (obj != null && enemyData != null && 0 <= pos.x && 0 <= pos.y)
+			if (enemyObject != null && enemyData != null && 0 <= pos.x && 0 <= pos.y)
 			{
-				mEnemys.Add(obj.GetComponent<Enemy>());
+				mEnemys.Add(enemyObject.GetComponent<Enemy>());
 				mEnemys[mEnemys.Count - 1].Deploy(CharacterManager.GetCharacterDeployPos(pos), pos);
 				mEnemys[mEnemys.Count - 1].Init(enemyData, CommonManager.mObjectManager.GetMapIconEnemy().GetComponent<MapIcon>());
 

@@ -62,7 +62,7 @@ public class IconDatabase : MonoBehaviour
             if (enemyId == mBossIconDatas[i].GetEnemyId())
             {
                 // Duplicate boss ids never reach entries after the first one.
-                return mBossIconDatas[i].mGetIcon();
+                return mBossIconDatas[i].GetIcon();
             }
         }
         return null;

@@ -46,9 +46,9 @@ public static class InputManager
     /// <summary>
     /// スキルボタンの処理
     /// </summary>
-    static void ProcSkill(bool flg)
+    static void ProcSkill(bool isPressed)
     {
-        if (flg)
+        if (isPressed)
         {
             if (WindowManager.mWindowProcess == Common.WindowProcess.Close)
             {
@@ -66,9 +66,9 @@ public static class InputManager
     /// The button toggles the menu: it opens only when no window is open and closes only the menu
     /// window.
     /// </summary>
-    public static void ProcMenu(bool flg)
+    public static void ProcMenu(bool isPressed)
     {
-        if (flg)
+        if (isPressed)
         {
             if (WindowManager.mWindowProcess == Common.WindowProcess.Close)
             {
@@ -85,9 +85,9 @@ public static class InputManager
     /// <summary>
     /// アイテムボタンの処理
     /// </summary>
-    public static void ProcItem(bool flg)
+    public static void ProcItem(bool isPressed)
     {
-        if (flg)
+        if (isPressed)
         {
             if (WindowManager.mWindowProcess == Common.WindowProcess.Close)
             {
@@ -195,7 +195,7 @@ public static class InputManager
     /// <summary>
     /// ボタンのイベント処理
     /// </summary>
-    public static void ProcEvent(Common.ButtonId id, bool flg)
+    public static void ProcEvent(Common.ButtonId id, bool isPressed)
     {
         // Every button event clears the pending arrow and center input, even a release and even
         // when another button is held.
@@ -205,15 +205,15 @@ public static class InputManager
             mEventButton = id;
             if (id == Common.ButtonId.Skill)
             {
-                ProcSkill(flg);
+                ProcSkill(isPressed);
             }
             else if (id == Common.ButtonId.Item)
             {
-                ProcItem(flg);
+                ProcItem(isPressed);
             }
             else if (id == Common.ButtonId.Menu)
             {
-                ProcMenu(flg);
+                ProcMenu(isPressed);
             }
             else if (id == Common.ButtonId.Wait)
             {
@@ -240,7 +240,7 @@ public static class InputManager
         {
             // Only the release of the button that set the lock frees it; a press of another button
             // does nothing.
-            if (mEventButton == id && !flg)
+            if (mEventButton == id && !isPressed)
             {
                 mEventButton = Common.ButtonId.None;
             }

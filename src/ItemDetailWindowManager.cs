@@ -116,10 +116,10 @@ public class ItemDetailWindowManager : WindowBase
         EquipmentData equipItemData     = mItemInfo.GetEquipmentData();
 
         // 他のアイテムデータを得る
-        ItemData item                   = DataBaseManager.mItemDatabase.GetItemData(mItemInfo.mItemType, mItemInfo.mItemId);
+        ItemData itemData               = DataBaseManager.mItemDatabase.GetItemData(mItemInfo.mItemType, mItemInfo.mItemId);
 
         // アイテム種類を得る
-        Common.ItemType itemType        = item.GetItemType();
+        Common.ItemType itemType        = itemData.GetItemType();
 
         // 封印されているか
         mImgItemSealed.enabled          = mItemInfo.mIsSealed;
@@ -128,14 +128,14 @@ public class ItemDetailWindowManager : WindowBase
         mImgItemIcon.sprite             = DataBaseManager.mIconDatabase.GetItemIcon(itemType);
 
         // アイテム名を更新する
-        mTextItemName.text              = item.GetItemNameColorCode(mItemInfo.mProving, mItemInfo.mUseTime);
+        mTextItemName.text              = itemData.GetItemNameColorCode(mItemInfo.mProving, mItemInfo.mUseTime);
 
         // 装備アイテム以外とアクセサリー
         if (itemType < Common.ItemType.Weapon || itemType == Common.ItemType.Accessory)
         {
             // Enum order matters here: every type before Weapon counts as a non-equipment item,
             // plus Accessory.
-            mExplanatoryText.text = item.GetExplanatoryText(mItemInfo.mProving);
+            mExplanatoryText.text = itemData.GetExplanatoryText(mItemInfo.mProving);
         }
         // 装備アイテム
         else
@@ -149,14 +149,14 @@ public class ItemDetailWindowManager : WindowBase
     /// <summary>
     /// When true, the item window reopens in target-selection mode and the cancel sound is skipped.
     /// </summary>
-    void        CloseWindow(bool selecTargettItem = false)
+    void        CloseWindow(bool selectTargetItem = false)
     {
         // Reopens the item window without resetting its page and line, so the cursor stays on the
         // same item.
-        WindowManager.OpenItemWindow(false, selecTargettItem);
+        WindowManager.OpenItemWindow(false, selectTargetItem);
         gameObject.SetActive(false);
         
-        if (!selecTargettItem)
+        if (!selectTargetItem)
         {
             SoundManager.PlaySE(Common.SE_Id.Cancel);
         }
@@ -299,10 +299,10 @@ public class ItemDetailWindowManager : WindowBase
             {
                 // Read again from the box rather than taken from mItemInfo, though both use the
                 // same slot number.
-                Item removeItem = ItemBox.GetItem(mItemBoxNo);
+                Item throwItem = ItemBox.GetItem(mItemBoxNo);
 
                 // 未装備ならウィンドウを閉じてミニマップに進行方向を表示する
-                if (removeItem.IsEquiped() == false)
+                if (throwItem.IsEquiped() == false)
                 {
                     WindowManager.WindowClose();
                     // Called after the window closes, and the direction picker then takes over
@@ -312,7 +312,7 @@ public class ItemDetailWindowManager : WindowBase
                 // 装備中なら投擲不可能メッセージを表示し、ウィンドウを閉じる
                 else
                 {
-                    LogManager.AddNewText(DataBaseManager.mItemDatabase.GetItemData(removeItem.mItemType, removeItem.mItemId).GetItemNameColorCode(removeItem.mProving, -1) + "は装備中なので投げられない");
+                    LogManager.AddNewText(DataBaseManager.mItemDatabase.GetItemData(throwItem.mItemType, throwItem.mItemId).GetItemNameColorCode(throwItem.mProving, -1) + "は装備中なので投げられない");
                     WindowManager.WindowClose();
                 }
                 SoundManager.PlaySE(Common.SE_Id.WindowOpen);

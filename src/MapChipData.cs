@@ -177,7 +177,7 @@ public class MapChipData
         AroundWallInfo wallInfo = GetAroundInfo(posSquare, Common.DirDownLeft());
         return mFloorParts[ConvertToArrayNo(wallInfo)].GetDownLeft();
     }
-    private Texture2D GetWallFloorDownRight(Vector2Int posSquare)
+    private Texture2D GetFloorPartsDownRight(Vector2Int posSquare)
     {
         AroundWallInfo wallInfo = GetAroundInfo(posSquare, Common.DirDownRight());
         return mFloorParts[ConvertToArrayNo(wallInfo)].GetDownRight();
@@ -192,21 +192,21 @@ public class MapChipData
         mTerrain = DungeonSquareManager.GetTerrain(posSquare);
         // A new 32x32 texture is made for every square. Each square therefore allocates its own
         // texture and sprite.
-        Texture2D sprite = new Texture2D(32, 32);
-        sprite.filterMode = FilterMode.Point;
-        sprite.wrapMode = TextureWrapMode.Clamp;
+        Texture2D texture = new Texture2D(32, 32);
+        texture.filterMode = FilterMode.Point;
+        texture.wrapMode = TextureWrapMode.Clamp;
         // SetPixels32 counts y from the bottom, so y 16 holds the upper half. Each part texture
         // must be exactly 16x16.
-        sprite.SetPixels32(0, 16, 16, 16, GetFloorPartsUpLeft(posSquare).GetPixels32());
-        sprite.SetPixels32(16, 16, 16, 16, GetFloorPartsUpRight(posSquare).GetPixels32());
-        sprite.SetPixels32(0, 0, 16, 16, GetFloorPartsDownLeft(posSquare).GetPixels32());
-        sprite.SetPixels32(16, 0, 16, 16, GetWallFloorDownRight(posSquare).GetPixels32());
-        sprite.Apply();
+        texture.SetPixels32(0, 16, 16, 16, GetFloorPartsUpLeft(posSquare).GetPixels32());
+        texture.SetPixels32(16, 16, 16, 16, GetFloorPartsUpRight(posSquare).GetPixels32());
+        texture.SetPixels32(0, 0, 16, 16, GetFloorPartsDownLeft(posSquare).GetPixels32());
+        texture.SetPixels32(16, 0, 16, 16, GetFloorPartsDownRight(posSquare).GetPixels32());
+        texture.Apply();
         // A pixels-per-unit value of 1 makes the 32-pixel tile 32 world units wide, with its pivot
         // at the centre.
         return Sprite.Create(
-                                sprite,
-                                new UnityEngine.Rect(0f, 0f, sprite.width, sprite.height),
+                                texture,
+                                new UnityEngine.Rect(0f, 0f, texture.width, texture.height),
                                 new Vector2(0.5f, 0.5f),
                                 1.0f
                               );

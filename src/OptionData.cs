@@ -35,10 +35,10 @@ public static class OptionData
         curSpeed.Add(0.1f);
         mCursorWaitTime = curSpeed;
 
-        List<float> game = new List<float>();
-        game.Add(1.0f);
-        game.Add(2.0f);
-        mGameSpeed = game;
+        List<float> gameSpeed = new List<float>();
+        gameSpeed.Add(1.0f);
+        gameSpeed.Add(2.0f);
+        mGameSpeed = gameSpeed;
     }            
     //-------------------void--------------------------------------------------------------------------------
 

@@ -429,7 +429,7 @@ public class Player : Character
     {
         // The return value is the amount actually restored, capped at the room below the maximum,
         // e.g. 80/100 with value 30 returns 20.
-        int backupStamina	= mStaminaMax - mStamina;
+        int missingStamina	= mStaminaMax - mStamina;
         int resotorableNum	= value;
         mStamina			+= value;
         if (mStamina			> mStaminaMax)
@@ -440,9 +440,9 @@ public class Player : Character
         UpdateStaminaDisplay();
 
         // オーバーHealしてたら
-        if (resotorableNum > backupStamina)
+        if (resotorableNum > missingStamina)
         {
-            resotorableNum = backupStamina;
+            resotorableNum = missingStamina;
         }
 
         // Recovering stamina skips the next turn's drain.

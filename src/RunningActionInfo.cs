@@ -114,10 +114,10 @@ public static class RunningActionInfo
         // Each one becomes the only new target, and the target square follows it.
         if (mTargetCharactersLoop.Count > 0)
         {
-            int no = mTargetCharactersLoop.Count - 1;
-            mTargetCharacters.Add(mTargetCharactersLoop[no]);
-            SetTargetSquarePos(mTargetCharactersLoop[no].GetPosSquare());
-            mTargetCharactersLoop.RemoveAt(no);
+            int lastIndex = mTargetCharactersLoop.Count - 1;
+            mTargetCharacters.Add(mTargetCharactersLoop[lastIndex]);
+            SetTargetSquarePos(mTargetCharactersLoop[lastIndex].GetPosSquare());
+            mTargetCharactersLoop.RemoveAt(lastIndex);
         }
     }
 }

@@ -150,7 +150,7 @@ public class SkillWindowManager : WindowBase
     //=============================================================
 
     // 初期化処理
-    public void InitStairsWindow()
+    public void InitSkillWindow()
     {
         gameObject.SetActive(false);
     }

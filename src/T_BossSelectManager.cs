@@ -86,10 +86,10 @@ public class T_BossSelectManager : MonoBehaviour
             // spacing without any code change.
             posY -= ((((int)instance.GetComponent<RectTransform>().rect.height) + 15));
 
-            T_ButtonBoss enemyController = instance.transform.Find("Button").GetComponent<T_ButtonBoss>();
-            enemyController.SetBossId(enemyId);
+            T_ButtonBoss bossButton = instance.transform.Find("Button").GetComponent<T_ButtonBoss>();
+            bossButton.SetBossId(enemyId);
             // The ON/OFF state starts from the saved boss list in OptionData.
-            enemyController.SetActiveFlg(OptionData.mBossIdList.Contains(enemyId));
+            bossButton.SetActiveFlg(OptionData.mBossIdList.Contains(enemyId));
 
             
             instance.transform.Find("BossIcon").GetComponent<Image>().sprite = DataBaseManager.mIconDatabase.GetBossIcon(enemyId);

@@ -17,10 +17,7 @@ public static class T_InputManager
     /// The Cancel button sets this flag.
     /// </summary>
     static bool mInputCansel = false;
-    /// <summary>
-    /// The GameStart button sets this flag, despite its name.
-    /// </summary>
-    static bool mInputContinue = false;
+    static bool mInputGameStart = false;
     static bool mInputStageSelect = false;
     static bool mInputRanking = false;
     static bool mInputNameOk = false;
@@ -40,7 +37,7 @@ public static class T_InputManager
         mInputLicense = false;
         mInputCredit = false;
         mInputCansel = false;
-        mInputContinue = false;
+        mInputGameStart = false;
         mInputStageSelect = false;
         mInputRanking = false;
         mInputNameOk = false;
@@ -87,7 +84,7 @@ public static class T_InputManager
         }
         else if (id == T_BUTTON_ID.GameStart)
         {
-            mInputContinue = true;
+            mInputGameStart = true;
         }
         else if (id == T_BUTTON_ID.StageSelect)
         {
@@ -146,7 +143,7 @@ public static class T_InputManager
         }
         else if (id == T_BUTTON_ID.GameStart)
         {
-            res = mInputContinue;
+            res = mInputGameStart;
         }
         else if (id == T_BUTTON_ID.StageSelect)
         {
@@ -208,7 +205,7 @@ public static class T_InputManager
         {
             res = T_BUTTON_ID.Cancel;
         }
-        else if (mInputContinue)
+        else if (mInputGameStart)
         {
             res = T_BUTTON_ID.GameStart;
         }

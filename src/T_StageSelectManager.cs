@@ -67,16 +67,16 @@ public static class T_StageSelectManager
         // Old buttons are removed first so that repeated Display calls do not stack up duplicates.
         CommonManager.mObjectManager.DeleteButtonStageSelect();
 
-        List<Common.DungeonId> dicIds = DataBaseManager.mDungeonDataBase.GetDungeonOrder();
+        List<Common.DungeonId> dungeonIds = DataBaseManager.mDungeonDataBase.GetDungeonOrder();
         // Buttons are placed upward from y 100 in steps of 210: 100, 310, 520 and so on, in the
         // order given by GetDungeonOrder.
-        Vector2Int Pos = new Vector2Int(0, 100);
-        for (int i = 0; i < dicIds.Count; i++)
+        Vector2Int pos = new Vector2Int(0, 100);
+        for (int i = 0; i < dungeonIds.Count; i++)
         {
-            var T_Button = CommonManager.mObjectManager.GetButtonStageSelect();
-            T_Button.Init(dicIds[i]);
-            T_Button.GetComponent<RectTransform>().anchoredPosition = Pos;
-            Pos.y += 210;
+            var stageButton = CommonManager.mObjectManager.GetButtonStageSelect();
+            stageButton.Init(dungeonIds[i]);
+            stageButton.GetComponent<RectTransform>().anchoredPosition = pos;
+            pos.y += 210;
         }
     }
 

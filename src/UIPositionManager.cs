@@ -6,7 +6,7 @@ public class UIPositionManager : MonoBehaviour
     public void InitUIPosition(RuntimePlatform platform)
     {
         // Vertical offset added above the detail-window position to place the stairs window.
-        const float                             IconHalfPosY = 200f;
+        const float                             StairsWindowOffsetY = 200f;
 
         // モバイルならUIの背景を調整する
         if (platform == RuntimePlatform.Android)
@@ -30,8 +30,8 @@ public class UIPositionManager : MonoBehaviour
         // A quarter of the canvas height up from the anchor; for a 1920-high canvas this gives y =
         // 480, with the stairs window at 680.
         Vector2 uiDetailWindowPos   = new Vector2(0, canvas.GetComponent<RectTransform>().rect.height / 4f);
-        Vector2 iconContainerPos    = uiDetailWindowPos;
-        iconContainerPos.y          += IconHalfPosY;
+        Vector2 stairsWindowPos     = uiDetailWindowPos;
+        stairsWindowPos.y           += StairsWindowOffsetY;
 
         // Every one of these objects must exist and be active when this runs, because
         // GameObject.Find skips inactive objects.
@@ -41,7 +41,7 @@ public class UIPositionManager : MonoBehaviour
         GameObject menuWindow       = GameObject.Find("MenuWindow");
         GameObject skillWindow      = GameObject.Find("SkillWindow");
         GameObject floorText        = GameObject.Find("DungeonFloorText");
-        stairsWindow.GetComponent<RectTransform>().anchoredPosition     = iconContainerPos;
+        stairsWindow.GetComponent<RectTransform>().anchoredPosition     = stairsWindowPos;
 
         // The item window sits this far below the shared position, so on a 1920-high canvas it
         // lands at y = 445 while the other windows stay at 480.

@@ -181,7 +181,7 @@ public static class WindowManager
         mItemWindowManager.InitItemWindow();
         mItemDetailWindowManager.InitItemDetailWindow();
         mMenuWindowManager.Init();
-        mSkillWindowManager.InitStairsWindow();
+        mSkillWindowManager.InitSkillWindow();
         mTutorialWindowManager.Init();
 
         // 初期状態は、どのウィンドウも開いていない
