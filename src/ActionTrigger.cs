@@ -152,8 +152,7 @@ public class ActionTrigger
             Rect room_playerRect = DungeonSquareManager.GetRoomRect(CharacterManager.mPlayer.mAfterPosSquare);
             if (room_playerRect != null)
             {
-                Rect rect = room_playerRect;
-                if (rect.IsInRect(RunningActionInfo.mUser.mAfterPosSquare))
+                if (room_playerRect.IsInRect(RunningActionInfo.mUser.mAfterPosSquare))
                 {
                     Vector2Int offset = CharacterManager.mPlayer.mAfterPosSquare - RunningActionInfo.mUser.mAfterPosSquare;
                     if ((Common.AbsInt(offset.x) == Common.AbsInt(offset.y))
@@ -170,8 +169,7 @@ public class ActionTrigger
             Rect room_playerRect = DungeonSquareManager.GetRoomRect(CharacterManager.mPlayer.mAfterPosSquare);
             if (room_playerRect != null)
             {
-                Rect rect = room_playerRect;
-                if (rect.IsInRect(RunningActionInfo.mUser.mAfterPosSquare))
+                if (room_playerRect.IsInRect(RunningActionInfo.mUser.mAfterPosSquare))
                 {
                     Vector2Int offset = CharacterManager.mPlayer.mAfterPosSquare - RunningActionInfo.mUser.mAfterPosSquare;
                     int x = Common.AbsInt(offset.x);
@@ -208,8 +206,7 @@ public class ActionTrigger
             Rect checkRoom = DungeonSquareManager.GetRoomRect(CharacterManager.mPlayer.mAfterPosSquare);
             if (checkRoom != null)
             {
-                Rect rect = checkRoom;
-                if (rect.IsInRect(RunningActionInfo.mUser.mAfterPosSquare))
+                if (checkRoom.IsInRect(RunningActionInfo.mUser.mAfterPosSquare))
                 {
                     return true;
                 }

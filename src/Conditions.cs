@@ -130,7 +130,7 @@ public class Conditions // 状態異常の管理
 		var conditionTypePair = IsActivePair(conditionType);
 
 		// 既に正反対の状態異常で付与されている場合は、正反対の状態異常を回復させるだけでいい
-		if ((int)conditionTypePair < 205)
+		if (conditionTypePair < Common.ConditionType.ConditionTypeMax)
 		{
 			RecoverCondition(name, conditionTypePair);
 

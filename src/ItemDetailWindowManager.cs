@@ -263,7 +263,7 @@ public class ItemDetailWindowManager : WindowBase
                     }
                     
                     // 使用対象を選択するもの
-                    if (itemData.GetSelectTarget() != 0)
+                    if (itemData.GetSelectTarget() != Common.SelectTarget.None)
                     {
                         ItemSelectTargetManager.SetUseItem(itemData, mItemBoxNo);
                         CloseWindow(true);

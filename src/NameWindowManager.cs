@@ -25,7 +25,7 @@ public class NameWindowManager : T_WindowBase
 
     public void UpdateNameWindow()
     {
-        if (T_InputManager.GetInputButton(Common.T_BUTTON_ID.NameOk) == true)
+        if (T_InputManager.GetInputButton(Common.T_BUTTON_ID.NameOk))
         {
             SoundManager.PlaySE(Common.SE_Id.WindowOpen);
 

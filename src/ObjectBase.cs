@@ -15,7 +15,7 @@ public class ObjectBase : MonoBehaviour
     public void SetPosition(Vector3 pos)
     {
         mOriginalpos = pos;
-        gameObject.transform.localPosition = new Vector3((float)Mathf.RoundToInt(mOriginalpos.x), (float)Mathf.RoundToInt(mOriginalpos.y), (float)Mathf.RoundToInt(mOriginalpos.z));
+        gameObject.transform.localPosition = new Vector3(Mathf.RoundToInt(mOriginalpos.x), Mathf.RoundToInt(mOriginalpos.y), Mathf.RoundToInt(mOriginalpos.z));
     }
     public Vector3 GetOriginalPos()
     {

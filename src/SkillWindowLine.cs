@@ -79,7 +79,7 @@ public class SkillWindowLine
             // The seal state comes from the item that grants the skill. Sealed skills are drawn in
             // the unselectable colour.
             mIsSealed = PlayerEquipInfo.IsSealed(data.GetItemType());
-            if (mIsSealed == true)
+            if (mIsSealed)
             {
                 mTextSkillName.color = Common.ConvertColorCodeToColor(Constant.ColorCodeUI.TEXT_CANT_SELECT);
             }

@@ -68,7 +68,7 @@ public class SkillWindowManager : WindowBase
         {
             mTextError.text = "気力が足りません。";
         }
-        else if (data.mIsSealed == true)
+        else if (data.mIsSealed)
         {
             mTextError.text = "装備が封印されています。";
         }
@@ -121,7 +121,7 @@ public class SkillWindowManager : WindowBase
         mImgSelectBar.transform.position = new Vector3(mImgSelectBar.transform.position.x, mLineData[mSelectLine].GetTranformY(), mImgSelectBar.transform.position.z);
 
         // 移動SE
-        if (playSE == true)
+        if (playSE)
         {
             SoundManager.PlaySE(Common.SE_Id.Select);
         }
@@ -217,7 +217,7 @@ public class SkillWindowManager : WindowBase
                 && mLineData[mSelectLine].mIsSealed == false)
             {
                 // 方向入力が必要なスキル
-                if (mLineData[mSelectLine].mIsSelectDirection == true)
+                if (mLineData[mSelectLine].mIsSelectDirection)
                 {
                     WindowManager.WindowClose();
                     // A directional skill does not use stamina here. The line data goes to

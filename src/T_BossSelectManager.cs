@@ -84,7 +84,7 @@ public class T_BossSelectManager : MonoBehaviour
             instance.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, posY);
             // The offset is read from the line just made, so a different prefab height changes the
             // spacing without any code change.
-            posY -= ((((int)instance.GetComponent<RectTransform>().rect.height) + 15));
+            posY -= (int)instance.GetComponent<RectTransform>().rect.height + 15;
 
             T_ButtonBoss bossButton = instance.transform.Find("Button").GetComponent<T_ButtonBoss>();
             bossButton.SetBossId(enemyId);

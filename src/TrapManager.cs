@@ -30,7 +30,7 @@ public static class TrapManager
                     {
                         var trap = CommonManager.mObjectManager.GetTrapObject().GetComponent<TrapController>();
                         // Trap ids 0 through 8 are picked; values from 9 up are never chosen here.
-                        var rand = Common.GetRandomInt(0, 9);       //全トラップ 未知は除く
+                        var rand = Common.GetRandomInt(0, (int)Common.TrapId.Unknown);       //全トラップ 未知は除く
                         trap.Init((Common.TrapId)System.Enum.ToObject(typeof(Common.TrapId), rand), pos);
 
                         mTraps.Add(trap);

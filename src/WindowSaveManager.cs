@@ -193,7 +193,7 @@ public class WindowSaveManager : MenuWindowBase
         }
 
         // チェックダイヤログ中
-        if (mTextCheck.enabled == true)
+        if (mTextCheck.enabled)
         {
             // チェック中は、キャンセルボタンでウィンドウを閉じる
             if (InputManager.GetInputCancel())
