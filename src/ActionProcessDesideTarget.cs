@@ -196,8 +196,7 @@ public class ActionProcessDesideTarget : ActionProcess
             }
             else
             {
-                // The upper bound of GetRandomInt is treated as exclusive here, since Count itself
-                // would be out of range.
+                // GetRandomInt excludes its upper bound, so Count itself is never picked.
                 RunningActionInfo.SetTargetSquarePos(aroundFloors[Common.GetRandomInt(0, aroundFloors.Count)]);
             }
 

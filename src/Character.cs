@@ -177,8 +177,7 @@ public class Character : ObjectBase
 
             if (doorwayList.Count > 0)
             {
-                // GetRandomInt is called with Count as the upper bound, so it is taken as
-                // exclusive here.
+                // GetRandomInt excludes its upper bound, Count.
                 mTargetPos = doorwayList[GetRandomInt(0, doorwayList.Count)];
             }
             else

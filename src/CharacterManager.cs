@@ -199,7 +199,7 @@ public static class CharacterManager
 				}
 			}
 
-			// Panics with an index error if every floor in the other rooms is occupied, because
+			// Throws an index error if every floor in the other rooms is occupied, because
 			// the list of free floors is then empty.
 			return canDeployPosList[Common.GetRandomInt(0, canDeployPosList.Count)];
 		}
@@ -669,8 +669,7 @@ public static class CharacterManager
 
 		if (canMoveDir.Count > 0)
 		{
-			// The upper bound is excluded, giving a valid index when GetRandomInt follows the
-			// usual exclusive end.
+			// GetRandomInt excludes its upper bound, so the index is valid.
 			return canMoveDir[Common.GetRandomInt(0, canMoveDir.Count)];
 		}
 

@@ -255,7 +255,7 @@ public class Conditions // 状態異常の管理
 			{
 				if (mConditions[i].mConditionType == Common.ConditionType.Sleep)
 				{
-					// Damage reduces sleep by 3 to 10 turns when the upper bound is exclusive; a
+					// Damage reduces sleep by 3 to 10 turns (the upper bound is exclusive); a
 					// cut at or above the remaining count wakes the player.
 					var decTurn = Common.GetRandomInt(3, 11);
 
