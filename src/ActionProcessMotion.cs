@@ -220,7 +220,6 @@ public class ActionProcessMotion : ActionProcess
             if (RunningActionInfo.mUser.tag == "PlayerTag")
             {
                 PlayerEquipmentObjectManager.PlayerFaceFront();
-                PlayerEquipmentObjectManager.PlayerFaceFront();
                 PlayerEquipmentObjectManager.SetOrder(CharacterManager.mPlayer.GetComponent<SpriteRenderer>().sortingOrder, 1);
             }
         }
